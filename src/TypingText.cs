@@ -1,0 +1,78 @@
+using UnityEngine;
+
+public class TypingText : MonoBehaviour 
+{
+	float			fSumTimeQ;
+	public float	fIntervalQ;
+	public float	fFastSpeedText;
+	public float	fNormalSpeedText;
+	public int		iTextQLen;
+	public string	strMessageText;
+	public string	strViewText;
+	public bool		bAnimeStart;
+	public bool		bAnimeStatus;
+	public bool		bAnimeStatusFirstLoad = true;
+	public bool		bLowSpeed;
+	public bool		bHighSpeed;
+	public bool		bNormalSpeed;
+	public bool		bStgEnd;
+	public bool		bWaitTalk;
+	GameManager		GC_GameManager;
+	void Start ()
+	{
+		GC_GameManager = GameObject.Find("SceneManager").GetComponent<GameManager>();
+	}
+	
+	public void textshow()
+	{
+		if(bWaitTalk)
+		{
+			return;
+		}
+
+		if(strMessageText == string.Empty)
+		{
+			return;
+		}
+		
+		bAnimeStart = true;
+		
+		fSumTimeQ += Time.deltaTime;
+		
+		if(bAnimeStart && fSumTimeQ > fIntervalQ)
+		{
+			if(strMessageText.Length > iTextQLen)
+			{
+				if(strMessageText.Substring(iTextQLen, 1) == "@")
+				{
+					strViewText += "\n";
+				}
+				else
+				{
+					strViewText += strMessageText.Substring(iTextQLen, 1);
+				}
+				
+				iTextQLen++;
+				
+				//Text 넣는 곳.
+				GC_GameManager.C_TalkObj.uilFullLabel.text = strViewText;
+				fSumTimeQ = 0.0f;
+				
+				bAnimeStatus = true;
+			}
+			else
+			{
+				strMessageText 		= string.Empty;
+				strViewText			= string.Empty;
+				iTextQLen 			= 0;
+				bAnimeStatus		= false;
+				bAnimeStatusFirstLoad = false;
+				bLowSpeed			= false;
+				bHighSpeed			= false;
+				bNormalSpeed		= false;
+				bAnimeStart			= false;
+			}
+		}
+		Invoke("textshow", fIntervalQ);
+	}
+}
