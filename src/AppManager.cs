@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Resources;
 using System.Collections.Generic;
 using MyLib;
-using MyLib.MyLayout;
 using UnityEngine.SceneManagement;
 
 /// <summary>

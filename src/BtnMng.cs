@@ -2,8 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using MyLib;
-using MyLib.MyCtrl;
-using MyLib.MyDT;
+using static MyLib.MyDT;
 
 
 public class BtnMng : MonoBehaviour

@@ -3,9 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using MyLib;
-using MyLib.MyConst;
-using MyLib.MyDT;
-using MyLib.MyEtc;
+using static MyLib.MyDT;
 #region ChangeClothesScene
 /// <summary>
 /// Scene controller for the outfit gallery: cycles outfits, plays per-outfit talks from the Gallery

@@ -2,9 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using MyLib;
-using MyLib.MyConst;
-using MyLib.MyDT;
-using MyLib.MyEtc;
+using static MyLib.MyDT;
 #region CompButterflyScene
 /// <summary>
 /// Completion screen showing the four progress percentages and the collected butterflies.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using MyLib;
-using MyLib.MyConst;
 /// <summary>
 /// Three-stop key slider: iPosNo -1 left, 0 middle, 1 right, with each step moving 39.1 units along
 /// x.

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using MyLib;
-using MyLib.MyDT;
+using static MyLib.MyDT;
 
 /// <summary>
 /// Stage 3 controller: StgBase calls the setObjOpteBg* hooks per room, routes taps through

@@ -638,7 +638,7 @@ public class Stg5 : StgBase
                 goMoveNextBg4.SetActive(true);
                 break;
             case "66":
-                moveView("9");
+                moveView(new string[] { "9" });
                 break;
             case "67":
                 firstBg9Event();
@@ -660,7 +660,7 @@ public class Stg5 : StgBase
         }
         // The header buttons are shown again after every talk ends that is not in game over,
         // whichever case ran.
-        ctrlHeaderBtnShow();//システムでないメッセージを終えたらボタン類を出す
+        ctrlHeaderBtnShow(true);//システムでないメッセージを終えたらボタン類を出す
 
     }
 

@@ -15,6 +15,15 @@ namespace MyLib {
       Parrent = 5,
       BgScript = 6,
     }
+    //背景番号（1始まり）
+    public enum enumBg {
+      one = 1,
+      two = 2,
+      three = 3,
+      four = 4,
+      five = 5,
+      six = 6,
+    }
   } //MyDT
 
   public class MyMethod : MonoBehaviour {
