@@ -147,7 +147,8 @@ namespace Player
 					Named("Camera");
 					Named("AdfurikunMovieRewardUtility", "AdfurikunMovieRewardUtility");
 					SceneObject(new[] { "GameManager", "ItemManager", StageClass(AppManager.instance.iChallengeStgNum) },
-						new Dictionary<string, string> { { "goTyperText", "TyperManager" }, { "goBottomObj", "BottomObj" }, { "goMiddleObj", "MiddleObj" }, { "goTopObj", "TopObj" } },
+						new Dictionary<string, string> { { "goTyperText", "TyperManager" }, { "goBottomObj", "BottomObj" }, { "goMiddleObj", "MiddleObj" }, { "goTopObj", "TopObj" },
+							{ "goTalkCommon", "goTalkCommon" }, { "goTap", "goTalkCommon/Tap" }, { "uisTap", "goTalkCommon/Tap" } },
 						new Dictionary<string, int> { { "goArrItemSelectBg", 10 }, { "goArrItemIcon", 10 } });
 					break;
 				case "Result":
@@ -234,7 +235,7 @@ namespace Player
 					}
 					if (links != null && links.TryGetValue(f.Name, out string strLinked) && IsSceneValue(f.FieldType))
 					{
-						GameObject linked = Engine.AllObjects().First(o => o.name == strLinked);
+						GameObject linked = Linked(strLinked);
 						f.SetValue(c, f.FieldType == typeof(GameObject) ? linked : (object)linked.GetComponent(f.FieldType));
 					}
 					else if (IsSceneValue(f.FieldType))
@@ -252,6 +253,14 @@ namespace Player
 					}
 				}
 			}
+		}
+
+		// "name" or "name/child/…": a named object of the scene, or a blank placeholder made for it.
+		static GameObject Linked(string strPath)
+		{
+			string[] parts = strPath.Split('/', 2);
+			GameObject root = Engine.AllObjects().FirstOrDefault(o => o.name == parts[0] && o.transform.parent == null) ?? Engine.CreatePlaceholder(parts[0]);
+			return parts.Length == 1 ? root : root.transform.FindChild(parts[1]).gameObject;
 		}
 
 		static object Placeholder(string strName, Type type, GameObject parent)
