@@ -20,6 +20,7 @@ namespace Player
 			Engine.PersistentDataPath = strDataPath;
 			Engine.SceneBuilder = BuildScene;
 			Engine.PrefabSetup = SetupPrefab;
+			Engine.PlaceholderSetup = SetupPlaceholder;
 			Engine.Reset();
 			UnityEngine.Random.InitState(iSeed);
 		}
@@ -136,11 +137,7 @@ namespace Player
 					SceneObject(new[] { "LoadManager" }, null, null);
 					break;
 				case "Game":
-					Named("TyperManager", "TypingText").SetActive(false);
-					TypingText tt = Engine.AllObjects().First(o => o.name == "TyperManager").GetComponent<TypingText>();
-					tt.fNormalSpeedText = 0.05f;
-					tt.fFastSpeedText = 0.01f;
-					tt.fIntervalQ = 0.05f;
+					Typer("TyperManager", "TypingText");
 					Named("BottomObj");
 					Named("MiddleObj");
 					Named("TopObj");
@@ -158,22 +155,36 @@ namespace Player
 					SceneObject(new[] { "GameOver" }, null, null);
 					break;
 				case "ChangeClothes":
-					Named("TyperManagerAfter", "TypingTextAfter");
-					SceneObject(new[] { "ChangeClothesManager" }, null, new Dictionary<string, int> { { "uiaBodyAtlas", 9 } });
+					Typer("TyperManagerAfter", "TypingTextAfter");
+					SceneObject(new[] { "ChangeClothesManager" }, new Dictionary<string, string> { { "goTyperText", "TyperManagerAfter" }, { "ttTypingText", "TyperManagerAfter" } },
+						new Dictionary<string, int> { { "uiaBodyAtlas", 9 } });
 					break;
 				case "CompButterfly":
 					SceneObject(new[] { "CompButterflyManager" }, null, new Dictionary<string, int> { { "goButterfrys", 14 } });
 					break;
 				case "AfterStory":
-					Named("TyperManager", "TypingTextAfter").SetActive(false);
+					Typer("TyperManager", "TypingTextAfter");
 					SceneObject(new[] { "AfterStoryManager" }, new Dictionary<string, string> { { "goTyperText", "TyperManager" } }, null);
 					break;
 				case "Profile":
-					Named("TyperManager", "TypingTextProfile").SetActive(false);
+					Typer("TyperManager", "TypingTextProfile");
 					SceneObject(new[] { "ProfileMananer" }, new Dictionary<string, string> { { "goTyperText", "TyperManager" } }, null);
 					break;
 				// Gallery, NormalEnd1, NormalEnd2, BadEnd: no script in the code, blank scenes.
 			}
+		}
+
+		// The typewriter object, hidden until a talk shows it, with the speeds its inspector sets.
+		static void Typer(string strName, string strType)
+		{
+			GameObject go = Named(strName);
+			go.SetActive(false);
+			Component typer = go.AddComponent(ComponentType(strType));
+			foreach (string strField in new[] { "fNormalSpeedText", "fIntervalQ" })
+			{
+				typer.GetType().GetField(strField).SetValue(typer, 0.05f);
+			}
+			typer.GetType().GetField("fFastSpeedText").SetValue(typer, 0.01f);
 		}
 
 		static string StageClass(int iStage)
@@ -233,7 +244,7 @@ namespace Player
 					{
 						continue;
 					}
-					if (links != null && links.TryGetValue(f.Name, out string strLinked) && IsSceneValue(f.FieldType))
+					if (links != null && links.TryGetValue(f.Name, out string strLinked))
 					{
 						GameObject linked = Linked(strLinked);
 						f.SetValue(c, f.FieldType == typeof(GameObject) ? linked : (object)linked.GetComponent(f.FieldType));
@@ -267,6 +278,15 @@ namespace Player
 		{
 			GameObject go = Engine.CreatePlaceholder(strName, parent);
 			return type == typeof(GameObject) ? go : (object)go.GetComponent(type);
+		}
+
+		// The butterflies in the backgrounds carry the tag the game looks them up by.
+		static void SetupPlaceholder(GameObject go)
+		{
+			if (go.name.StartsWith("Butterfly_"))
+			{
+				go.tag = "Butterfly";
+			}
 		}
 
 		// ---- prefabs that must carry one of the game's own scripts -----------------------------

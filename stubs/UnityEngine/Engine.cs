@@ -47,6 +47,7 @@ namespace UnityEngine
 		// Set by the start: builds the objects of a scene, and configures a prefab loaded by path.
 		public static Action<string> SceneBuilder;
 		public static Action<string, GameObject> PrefabSetup;
+		public static Action<GameObject> PlaceholderSetup;
 		// Every exception a script threw, as Unity would log it.
 		public static readonly List<Exception> Errors = new List<Exception>();
 
@@ -92,6 +93,7 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject(strName, parent == null || parent.bInWorld);
 			go.bPlaceholder = true;
+			PlaceholderSetup?.Invoke(go);
 			if (parent != null)
 			{
 				go.transform.parent = parent.transform;

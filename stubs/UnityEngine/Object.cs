@@ -480,10 +480,7 @@ namespace UnityEngine
 					{
 						return null;
 					}
-					GameObject go = new GameObject(part, t.gameObject.bInWorld);
-					go.bPlaceholder = true;
-					go.transform.parent = t;
-					next = go.transform;
+					next = Engine.CreatePlaceholder(part, t.gameObject).transform;
 				}
 				t = next;
 			}
