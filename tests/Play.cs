@@ -54,6 +54,29 @@ namespace Tests
 			return this;
 		}
 
+		// Taps the talk's button until the talk window closes (a tap while typing only speeds up).
+		public Play Talk(int iMaxTaps = 400)
+		{
+			for (int i = 0; i < iMaxTaps && Shown("goTalkCommon/Tap"); i++)
+			{
+				Do("tap Tap:OnClick", "wait 1");
+			}
+			return this;
+		}
+
+		// Whether the scene object at that path ("name" or "name/child") is active in the hierarchy.
+		public static bool Shown(string strPath)
+		{
+			string[] parts = strPath.Split('/', 2);
+			GameObject go = Engine.AllObjects().FirstOrDefault(o => o.name == parts[0] && o.transform.parent == null);
+			if (go != null && parts.Length == 2)
+			{
+				Transform t = go.transform.FindChild(parts[1]);
+				go = t == null ? null : t.gameObject;
+			}
+			return go != null && go.activeInHierarchy;
+		}
+
 		public void NoErrors()
 		{
 			Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors));
