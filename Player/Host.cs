@@ -148,13 +148,14 @@ namespace Player
 							{ "goTalkCommon", "goTalkCommon" }, { "goTap", "goTalkCommon/Tap" }, { "uisTap", "goTalkCommon/Tap" } },
 						new Dictionary<string, int> { { "goArrItemSelectBg", 10 }, { "goArrItemIcon", 10 } });
 					// Shown by the talk only for those who bought the skip.
-					Engine.AllObjects().First(o => o.name == "goSkip").SetActive(false);
+					Hide("goSkip");
 					break;
 				case "Result":
 					SceneObject(new[] { "ResultManager" }, null, null);
 					break;
 				case "GameOver":
 					SceneObject(new[] { "GameOver" }, null, null);
+					Hide("goGameOverLogo", "goBadEndLogo1", "goBadEndLogo2", "goBadEndLogo3", "goGoTitleBtn");
 					break;
 				case "ChangeClothes":
 					Typer("TyperManagerAfter", "TypingTextAfter");
@@ -173,6 +174,15 @@ namespace Player
 					SceneObject(new[] { "ProfileMananer" }, new Dictionary<string, string> { { "goTyperText", "TyperManager" } }, null);
 					break;
 				// Gallery, NormalEnd1, NormalEnd2, BadEnd: no script in the code, blank scenes.
+			}
+		}
+
+		// Scene objects that the scene holds hidden until the code shows them.
+		static void Hide(params string[] names)
+		{
+			foreach (string strName in names)
+			{
+				Engine.AllObjects().First(o => o.name == strName).SetActive(false);
 			}
 		}
 
