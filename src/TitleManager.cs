@@ -412,11 +412,11 @@ public class TitleManager : MonoBehaviour {
 		PlayerPrefs.DeleteKey("allactive");
 		PlayerPrefs.DeleteKey("ProfileKaihou");
 		PlayerPrefs.DeleteKey("EndingNum");
-		PlayerPrefs.DeleteKey("TrueEndClear");
-		PlayerPrefs.DeleteKey("NormalEndClear");
+		PlayerPrefs.DeleteKey("ClearTrueEnd");
+		PlayerPrefs.DeleteKey("ClearNormalEnd");
 		PlayerPrefs.DeleteKey("ClearStgNum");
 		//さしかえたとき用Review下げ
-		PlayerPrefs.DeleteKey("Review");
+		PlayerPrefs.DeleteKey("iReviewFlg");
 		// PlayerPrefs is cleared but the AppManager perk flags are not, so purchases still count
 		// until the title's Start runs again.
 		PPManager.instance.iClearStgNum = 0;
@@ -431,8 +431,8 @@ public class TitleManager : MonoBehaviour {
 		go.GetComponent<TweenAlpha> ().enabled = true;
 		PlayerPrefs.SetString("ProfileKaihou", "111111");
 		PlayerPrefs.SetString("EndingNum", "1");
-		PlayerPrefs.SetString("TrueEndClear", "1");
-        PlayerPrefs.SetString("NormalEndClear", "1");
+		PPManager.instance.setPP("ClearTrueEnd", 1);
+        PPManager.instance.setPP("ClearNormalEnd", 1);
         // 7 cleared stages unlocks all eight stage buttons (case 8 in setStgSelect).
         PPManager.instance.setPP("ClearStgNum", 7);
 		PlayerPrefs.SetString("skipactive", "1"); 
@@ -445,7 +445,7 @@ public class TitleManager : MonoBehaviour {
 	public void debugSetNormalEndClear() {
 
 		PPManager.instance.setPP("ClearStgNum", 7);
-		PlayerPrefs.SetString("NormalEndClear", "1");
+		PPManager.instance.setPP("ClearNormalEnd", 1);
 	}
     //---------------------------------------------------------------------
     //! @brief  エンディングシーン
