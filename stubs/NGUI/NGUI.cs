@@ -50,7 +50,6 @@ public class UIAtlas : MonoBehaviour
 public class UISpriteAnimation : MonoBehaviour
 {
 	public string namePrefix;
-	int iFrame;
 
 	public void Play()
 	{
@@ -59,7 +58,6 @@ public class UISpriteAnimation : MonoBehaviour
 
 	public void ResetToBeginning()
 	{
-		iFrame = 0;
 	}
 }
 
@@ -77,11 +75,6 @@ public class EventDelegate
 	public static void Set(List<EventDelegate> list, Callback callback)
 	{
 		list.Clear();
-		list.Add(new EventDelegate(callback));
-	}
-
-	public static void Add(List<EventDelegate> list, Callback callback)
-	{
 		list.Add(new EventDelegate(callback));
 	}
 

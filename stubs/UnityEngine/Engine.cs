@@ -17,7 +17,6 @@ namespace UnityEngine
 			public MonoBehaviour owner;
 			public IEnumerator en;
 			public Coroutine handle;
-			public string strName;
 			public float fResumeTime;
 			public int iResumeFrame;
 			public bool bEndOfFrame;
@@ -232,17 +231,10 @@ namespace UnityEngine
 				Print("log", "Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Routine r = new Routine { owner = owner, en = en, handle = new Coroutine(), strName = NameOf(en) };
+			Routine r = new Routine { owner = owner, en = en, handle = new Coroutine() };
 			routines.Add(r);
 			Advance(r);
 			return r.handle;
-		}
-
-		static string NameOf(IEnumerator en)
-		{
-			string s = en.GetType().Name;
-			int i = s.IndexOf('>');
-			return s.StartsWith("<") && i > 0 ? s.Substring(1, i - 1) : s;
 		}
 
 		static void Advance(Routine r)
@@ -341,11 +333,6 @@ namespace UnityEngine
 		internal static bool IsInvoking(MonoBehaviour owner, string strMethod)
 		{
 			return invokes.Any(i => i.owner == (object)owner && i.strName == strMethod);
-		}
-
-		internal static void CancelInvoke(MonoBehaviour owner, string strMethod)
-		{
-			invokes.RemoveAll(i => i.owner == (object)owner && i.strName == strMethod);
 		}
 
 		static void RunInvokes()

@@ -77,7 +77,7 @@ namespace UnityEngine
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			go.transform.root.gameObject.bKeep = true;
+			go.bKeep = true;
 		}
 
 		public static Object Instantiate(Object original)
@@ -205,21 +205,6 @@ namespace UnityEngine
 			Engine.StopRoutines(this, r => r.en == routine);
 		}
 
-		public void StopCoroutine(Coroutine routine)
-		{
-			Engine.StopRoutines(this, r => r.handle == routine);
-		}
-
-		public void StopCoroutine(string methodName)
-		{
-			Engine.StopRoutines(this, r => r.strName == methodName);
-		}
-
-		public void StopAllCoroutines()
-		{
-			Engine.StopRoutines(this, r => true);
-		}
-
 		public void Invoke(string methodName, float time)
 		{
 			Engine.AddInvoke(this, methodName, time);
@@ -228,11 +213,6 @@ namespace UnityEngine
 		public bool IsInvoking(string methodName)
 		{
 			return Engine.IsInvoking(this, methodName);
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			Engine.CancelInvoke(this, methodName);
 		}
 	}
 
@@ -448,16 +428,6 @@ namespace UnityEngine
 				}
 				Engine.Awaken(gameObject);
 			}
-		}
-
-		public Transform root
-		{
-			get { return trParent == null ? this : trParent.root; }
-		}
-
-		public int childCount
-		{
-			get { return children.Count; }
 		}
 
 		public Transform FindChild(string name)
