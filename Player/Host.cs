@@ -292,12 +292,17 @@ namespace Player
 			return type == typeof(GameObject) ? go : (object)go.GetComponent(type);
 		}
 
-		// The butterflies in the backgrounds carry the tag the game looks them up by.
+		// The butterflies in the backgrounds carry the tag the game looks them up by; the talk's
+		// skip button starts hidden (only a skip purchase shows it).
 		static void SetupPlaceholder(GameObject go)
 		{
 			if (go.name.StartsWith("Butterfly_"))
 			{
 				go.tag = "Butterfly";
+			}
+			if (go.name == "goSkip")
+			{
+				go.SetActive(false);
 			}
 		}
 

@@ -20,6 +20,8 @@ namespace Tests
 		public Play(string strScene = "Title", string strDataPath = null, int iSeed = 1)
 		{
 			DataPath = strDataPath ?? Directory.CreateTempSubdirectory("play").FullName;
+			// A fresh program run: the store controller PurchaseM keeps in a static goes too.
+			typeof(CompleteProject.PurchaseM).GetField("m_StoreController", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 			host = new Host(output, DataPath, iSeed);
 			host.Boot(strScene);
 		}
