@@ -147,8 +147,6 @@ namespace Player
 						new Dictionary<string, string> { { "goTyperText", "TyperManager" }, { "goBottomObj", "BottomObj" }, { "goMiddleObj", "MiddleObj" }, { "goTopObj", "TopObj" },
 							{ "goTalkCommon", "goTalkCommon" }, { "goTap", "goTalkCommon/Tap" }, { "uisTap", "goTalkCommon/Tap" } },
 						new Dictionary<string, int> { { "goArrItemSelectBg", 10 }, { "goArrItemIcon", 10 } });
-					// Shown by the talk only for those who bought the skip.
-					Hide("goSkip");
 					break;
 				case "Result":
 					SceneObject(new[] { "ResultManager" }, null, null);
