@@ -18,9 +18,11 @@ public class TypingTextAfter : MonoBehaviour
 	public bool		bStgEnd;
 	public bool		bWaitTalk;
 	ChangeClothesManager		GC_AftarManager;
+	AfterStoryManager		GC_AfterStoryManager;
 	void Start ()
 	{
 		GC_AftarManager = GameObject.Find("SceneManager").GetComponent<ChangeClothesManager>();
+		GC_AfterStoryManager = GameObject.Find("SceneManager").GetComponent<AfterStoryManager>();
 	}
 	
 	public void textshow()
@@ -55,7 +57,7 @@ public class TypingTextAfter : MonoBehaviour
 				iTextQLen++;
 				
 				//Text 넣는 곳.
-				GC_AftarManager.uilFullLabel.text = strViewText;
+				(GC_AftarManager ? GC_AftarManager.uilFullLabel : GC_AfterStoryManager.uilFullLabel).text = strViewText;
 				fSumTimeQ = 0.0f;
 				
 				bAnimeStatus = true;
