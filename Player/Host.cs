@@ -156,20 +156,24 @@ namespace Player
 					Hide("goGameOverLogo", "goBadEndLogo1", "goBadEndLogo2", "goBadEndLogo3", "goGoTitleBtn");
 					break;
 				case "ChangeClothes":
-					Typer("TyperManagerAfter", "TypingTextAfter");
-					SceneObject(new[] { "ChangeClothesManager" }, new Dictionary<string, string> { { "goTyperText", "TyperManagerAfter" }, { "ttTypingText", "TyperManagerAfter" } },
+					// Linked to ttTypingText, which the first tap on the outfit already reads: the code
+					// never shows it before, so it starts shown for its Start to run.
+					Typer("TyperManagerAfter", "TypingTextAfter").SetActive(true);
+					SceneObject(new[] { "ChangeClothesManager" }, new Dictionary<string, string> { { "goTyperText", "TyperManagerAfter" }, { "ttTypingText", "TyperManagerAfter" }, { "goTalkCommon", "goTalkCommon" }, { "goTap", "goTalkCommon/Tap" } },
 						new Dictionary<string, int> { { "uiaBodyAtlas", 9 } });
 					break;
 				case "CompButterfly":
 					SceneObject(new[] { "CompButterflyManager" }, null, new Dictionary<string, int> { { "goButterfrys", 14 } });
+					// Hidden until the butterfly is collected.
+					Hide(Enumerable.Range(0, 14).Select(i => "goButterfrys" + i).ToArray());
 					break;
 				case "AfterStory":
 					Typer("TyperManager", "TypingTextAfter");
-					SceneObject(new[] { "AfterStoryManager" }, new Dictionary<string, string> { { "goTyperText", "TyperManager" } }, null);
+					SceneObject(new[] { "AfterStoryManager" }, new Dictionary<string, string> { { "goTyperText", "TyperManager" }, { "goTalkCommon", "goTalkCommon" }, { "goTap", "goTalkCommon/Tap" } }, null);
 					break;
 				case "Profile":
 					Typer("TyperManager", "TypingTextProfile");
-					SceneObject(new[] { "ProfileMananer" }, new Dictionary<string, string> { { "goTyperText", "TyperManager" } }, null);
+					SceneObject(new[] { "ProfileMananer" }, new Dictionary<string, string> { { "goTyperText", "TyperManager" }, { "goTalkCommon", "goTalkCommon" }, { "goTap", "goTalkCommon/Tap" } }, null);
 					break;
 				// Gallery, NormalEnd1, NormalEnd2, BadEnd: no script in the code, blank scenes.
 			}
@@ -185,7 +189,7 @@ namespace Player
 		}
 
 		// The typewriter object, hidden until a talk shows it, with the speeds its inspector sets.
-		static void Typer(string strName, string strType)
+		static GameObject Typer(string strName, string strType)
 		{
 			GameObject go = Named(strName);
 			go.SetActive(false);
@@ -195,6 +199,7 @@ namespace Player
 				typer.GetType().GetField(strField).SetValue(typer, 0.05f);
 			}
 			typer.GetType().GetField("fFastSpeedText").SetValue(typer, 0.01f);
+			return go;
 		}
 
 		static string StageClass(int iStage)
