@@ -1,0 +1,117 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	public class ScreenTests
+	{
+		// Boots the scene on a save with that many butterflies and quiz answers and those endings.
+		static Play WithProgress(string strScene, string strButterfry, string strQuiz, params string[] ends)
+		{
+			Play p = new Play();
+			PlayerPrefs.SetString("Butterfry", strButterfry);
+			PlayerPrefs.SetString("CompQuiz", strQuiz);
+			foreach (string strEnd in ends)
+			{
+				PlayerPrefs.SetInt(strEnd, 1);
+			}
+			return new Play(strScene, p.DataPath);
+		}
+
+		static GameObject Obj(string strName)
+		{
+			return Engine.AllObjects().First(o => o.name == strName);
+		}
+
+		static string Text(string strName)
+		{
+			return Obj(strName).GetComponent<UILabel>().text;
+		}
+
+		static string Outfit()
+		{
+			return Obj("uisBody").GetComponent<UISprite>().spriteName;
+		}
+
+		[Fact]
+		public void ChangeClothesShowsOutfitTwoThenTheEpilogueAndThanksCard()
+		{
+			Play p = WithProgress("ChangeClothes", new string('1', 14), new string('1', 19),
+				"ClearBadEnd1", "ClearBadEnd2", "ClearBadEnd3", "ClearNormalEnd", "ClearTrueEnd");
+			p.Do("tap changeCharaBody", "tap goBody:OnClick", "wait 2");
+			Assert.Equal("chara2", Outfit());
+			Assert.True(Obj("goAfterStoryBtn").activeSelf);
+			Assert.Equal("Gallery 6", Text("uilFullLabel"));
+			p.Talk().Do("tap goToAfterStory", "wait 7");
+			Assert.True(Play.Shown("goAfterStoryBg/AfterStoryTitle"));
+			p.Do("wait 3");
+			Assert.Equal("Gallery 47", Text("uilFullLabel"));
+			p.Talk().Do("wait 3");
+			Assert.Equal("Gallery 63", Text("uilFullLabel"));
+			Assert.True(Play.Shown("goAfterStoryBg/ThanksCard"));
+			p.Do("tap cardBcAct", "tap goToTitle", "wait 4");
+			Assert.Equal("Title", p.Scene);
+			p.NoErrors();
+		}
+
+		[Fact]
+		public void CompButterflyShowsTheSavedPercentagesAndButterflies()
+		{
+			Play p = WithProgress("CompButterfly", "10100000000001", "11" + new string('0', 17), "ClearBadEnd1");
+			Assert.Equal(new[] { "20%", "10%", "21%", "55%" }, new[] { "uilEndComp", "uilQuizComp", "uilButterfryComp", "uilClothsComp" }.Select(Text));
+			Assert.Equal(new[] { 0, 2, 13 }, Enumerable.Range(0, 14).Where(i => Obj("goButterfrys" + i).activeSelf));
+			p.Do("tap goToTitle", "wait 4");
+			Assert.Equal("Title", p.Scene);
+			p.NoErrors();
+		}
+
+		[Fact]
+		public void AfterStoryTypesItsTalkThenGoesToTheGallery()
+		{
+			Play p = new Play("AfterStory");
+			p.Do("wait 4");
+			Assert.Equal("AfterStory4 1", Text("uilFullLabel"));
+			p.Talk().Do("wait 8");
+			Assert.Contains("show still/event_gojitu", p.Lines);
+			Assert.Equal("Gallery", p.Scene);
+			p.NoErrors();
+		}
+
+		[Fact]
+		public void ProfileShowsItsBackgroundAndTalkThenTheGallery()
+		{
+			Play p = new Play("Profile");
+			p.Do("wait 7");
+			Assert.Contains("show Bg/ProfileBg1", p.Lines);
+			Assert.Equal("Profile1 1", Text("uilFullLabel"));
+			p.Talk().Do("wait 3");
+			Assert.Equal("Gallery", p.Scene);
+			p.NoErrors();
+		}
+
+		[Fact]
+		public void OutfitsUnlockByProgressAndEachRepeatsItsFiveTalks()
+		{
+			// Some of each: outfits 5, 8 and 9 open; 2, 4, 6 and 7 need all of one kind.
+			Play p = WithProgress("ChangeClothes", "1" + new string('0', 13), "1" + new string('0', 18), "ClearBadEnd1");
+			List<string> outfits = new List<string>();
+			for (int i = 0; i < 5; i++)
+			{
+				p.Do("tap changeCharaBody");
+				outfits.Add(Outfit());
+			}
+			Assert.Equal(new[] { "chara3", "chara5", "chara8", "chara9", "chara1" }, outfits);
+			List<string> talks = new List<string>();
+			for (int i = 0; i < 6; i++)
+			{
+				p.Do("tap goBody:OnClick", "wait 2");
+				talks.Add(Text("uilFullLabel"));
+				p.Do("tap Tap:OnClick");
+			}
+			Assert.Equal(new[] { "Gallery 1", "Gallery 2", "Gallery 3", "Gallery 4", "Gallery 5", "Gallery 1" }, talks);
+			p.NoErrors();
+		}
+	}
+}
