@@ -143,9 +143,11 @@ namespace Player
 					Named("TopObj");
 					Named("Camera");
 					Named("AdfurikunMovieRewardUtility", "AdfurikunMovieRewardUtility");
-					SceneObject(new[] { "GameManager", "ItemManager", StageClass(AppManager.instance.iChallengeStgNum) },
-						new Dictionary<string, string> { { "goTyperText", "TyperManager" }, { "goBottomObj", "BottomObj" }, { "goMiddleObj", "MiddleObj" }, { "goTopObj", "TopObj" },
-							{ "goTalkCommon", "goTalkCommon" }, { "goTap", "goTalkCommon/Tap" }, { "uisTap", "goTalkCommon/Tap" } },
+					Dictionary<string, string> links = TalkLinks("TyperManager");
+					links.Add("goBottomObj", "BottomObj");
+					links.Add("goMiddleObj", "MiddleObj");
+					links.Add("goTopObj", "TopObj");
+					SceneObject(new[] { "GameManager", "ItemManager", StageClass(AppManager.instance.iChallengeStgNum) }, links,
 						new Dictionary<string, int> { { "goArrItemSelectBg", 10 }, { "goArrItemIcon", 10 } });
 					break;
 				case "Result":
@@ -159,8 +161,9 @@ namespace Player
 					// Linked to ttTypingText, which the first tap on the outfit already reads: the code
 					// never shows it before, so it starts shown for its Start to run.
 					Typer("TyperManagerAfter", "TypingTextAfter").SetActive(true);
-					SceneObject(new[] { "ChangeClothesManager" }, new Dictionary<string, string> { { "goTyperText", "TyperManagerAfter" }, { "ttTypingText", "TyperManagerAfter" }, { "goTalkCommon", "goTalkCommon" }, { "goTap", "goTalkCommon/Tap" } },
-						new Dictionary<string, int> { { "uiaBodyAtlas", 9 } });
+					Dictionary<string, string> clothLinks = TalkLinks("TyperManagerAfter");
+					clothLinks.Add("ttTypingText", "TyperManagerAfter");
+					SceneObject(new[] { "ChangeClothesManager" }, clothLinks, new Dictionary<string, int> { { "uiaBodyAtlas", 9 } });
 					break;
 				case "CompButterfly":
 					SceneObject(new[] { "CompButterflyManager" }, null, new Dictionary<string, int> { { "goButterfrys", 14 } });
@@ -169,14 +172,21 @@ namespace Player
 					break;
 				case "AfterStory":
 					Typer("TyperManager", "TypingTextAfter");
-					SceneObject(new[] { "AfterStoryManager" }, new Dictionary<string, string> { { "goTyperText", "TyperManager" }, { "goTalkCommon", "goTalkCommon" }, { "goTap", "goTalkCommon/Tap" } }, null);
+					SceneObject(new[] { "AfterStoryManager" }, TalkLinks("TyperManager"), null);
 					break;
 				case "Profile":
 					Typer("TyperManager", "TypingTextProfile");
-					SceneObject(new[] { "ProfileMananer" }, new Dictionary<string, string> { { "goTyperText", "TyperManager" }, { "goTalkCommon", "goTalkCommon" }, { "goTap", "goTalkCommon/Tap" } }, null);
+					SceneObject(new[] { "ProfileMananer" }, TalkLinks("TyperManager"), null);
 					break;
 				// Gallery, NormalEnd1, NormalEnd2, BadEnd: no script in the code, blank scenes.
 			}
+		}
+
+		// The talk window as every talk scene links it: the typewriter, and the tap button inside the
+		// window (so it hides with the window).
+		static Dictionary<string, string> TalkLinks(string strTyper)
+		{
+			return new Dictionary<string, string> { { "goTyperText", strTyper }, { "goTalkCommon", "goTalkCommon" }, { "goTap", "goTalkCommon/Tap" }, { "uisTap", "goTalkCommon/Tap" } };
 		}
 
 		// Scene objects that the scene holds hidden until the code shows them.
