@@ -164,6 +164,9 @@ namespace Player
 					Dictionary<string, string> clothLinks = TalkLinks("TyperManagerAfter");
 					clothLinks.Add("ttTypingText", "TyperManagerAfter");
 					SceneObject(new[] { "ChangeClothesManager" }, clothLinks, new Dictionary<string, int> { { "uiaBodyAtlas", 9 } });
+					// The first outfit's body button plays its first talk, as the later outfits' do.
+					GameObject goBody = Linked("goBody");
+					MyLib.MyMethod.setBm(ref goBody, "setNextTalk", MyLib.MyDT.EnumBtnTarget.SceneManager, new[] { "1" });
 					break;
 				case "CompButterfly":
 					SceneObject(new[] { "CompButterflyManager" }, null, new Dictionary<string, int> { { "goButterfrys", 14 } });
