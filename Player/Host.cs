@@ -329,6 +329,7 @@ namespace Player
 		{
 			{ "still/StaffRoll", new[] { "StaffRoll", "StaffRollManager" } },
 			{ "Effect/KilledBySpider", new[] { null, "KilledBySpider" } },
+			{ "Story/LastQuestions", new[] { null, "-3" } },
 			{ "Common/kakinMenu", new[] { null, "-kakinbuttonkabuse1", "-kakinbuttonkabuse2", "-kakinbuttonkabuse3" } },
 		};
 
