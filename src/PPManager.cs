@@ -75,8 +75,11 @@ public class PPManager : MonoBehaviour
 	public void setPP(string strKey, int iValue) {
 		PlayerPrefs.SetInt(strKey, iValue);
 		PlayerPrefs.Save();
-		// 保存と同時に変数へ反映（タイトルのデバッグ機能がすぐ読む）
-		getPP(strKey);
+		// クリアステージだけは保存と同時に変数へ反映（タイトルのデバッグ機能がすぐ読む）。
+		// 他の値は getPP で読み直すまで変数はそのまま（StaffRollの初回TrueEnd判定が使う）
+		if (strKey == "ClearStgNum") {
+			iClearStgNum = iValue;
+		}
 	}
 	public void getPP(string strKey) {
 		switch (strKey) {
@@ -91,13 +94,6 @@ public class PPManager : MonoBehaviour
 			break;
 		case "iReviewFlg":
 			iReviewFlg = PlayerPrefs.GetInt(strKey);
-			break;
-		case "ClearBadEnd1":
-		case "ClearBadEnd2":
-		case "ClearBadEnd3":
-		case "ClearNormalEnd":
-		case "ClearTrueEnd":
-			getEndStatus();
 			break;
 		}
 	}

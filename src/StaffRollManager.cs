@@ -58,8 +58,7 @@ public class StaffRollManager : MonoBehaviour {
 
 		PPManager.instance.getPP("FirstTrueEnd");
 		if (PPManager.instance.iFirstTrueEndFlg != 1) {
-			// Saved without refreshing iFirstTrueEndFlg, so screenComp still sees this first true end.
-			PlayerPrefs.SetInt("FirstTrueEnd", 1);
+			PPManager.instance.setPP("FirstTrueEnd", 1);
 		}
 	}
 	

@@ -143,7 +143,7 @@ namespace Tests
 		{
 			Play p = Go(Stage8ToQuestion(), "tap answerQuestion 2", "wait 6", "talk", "wait 27", "talk", "wait 4", "talk", "wait 5");
 			Assert.Contains("show still/NormalEnd", p.Lines);
-			Assert.Equal(1, PPManager.instance.iClearNormalEndFlg);
+			Assert.Equal(1, PlayerPrefs.GetInt("ClearNormalEnd"));
 			p.Do("tap goToTitle", "wait 6");
 			Assert.Equal("Title", p.Scene);
 			p.NoErrors();

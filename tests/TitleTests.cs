@@ -108,7 +108,7 @@ namespace Tests
 			Assert.False(AppManager.instance.bDebugQuizMode);
 			p.Do("tap debugSetComp");
 			Assert.Equal(7, PPManager.instance.iClearStgNum);
-			Assert.Equal(1, PPManager.instance.iClearNormalEndFlg);
+			Assert.Equal(1, PlayerPrefs.GetInt("ClearNormalEnd"));
 			Assert.Equal(1, PlayerPrefs.GetInt("ClearTrueEnd"));
 			Assert.Equal("1", PPManager.instance.getPPPurchase("allactive"));
 			p.Do("tap resetKakin");
@@ -118,7 +118,7 @@ namespace Tests
 			Assert.False(PlayerPrefs.HasKey("ClearNormalEnd"));
 			p.Do("tap debugSetNormalEndClear");
 			Assert.Equal(7, PlayerPrefs.GetInt("ClearStgNum"));
-			Assert.Equal(1, PPManager.instance.iClearNormalEndFlg);
+			Assert.Equal(1, PlayerPrefs.GetInt("ClearNormalEnd"));
 			p.NoErrors();
 		}
 
