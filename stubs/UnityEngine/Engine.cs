@@ -106,12 +106,7 @@ namespace UnityEngine
 			objects.Add(go);
 		}
 
-		internal static List<GameObject> Objects()
-		{
-			return objects.ToList();
-		}
-
-		// Every object in the world, inactive ones included (for the start's own lookups).
+		// Every object in the world, inactive ones included.
 		public static List<GameObject> AllObjects()
 		{
 			return objects.ToList();
@@ -284,14 +279,11 @@ namespace UnityEngine
 			routines.Remove(r);
 		}
 
-		internal static void StopRoutines(MonoBehaviour owner, Func<Routine, bool> match)
+		internal static void StopRoutine(MonoBehaviour owner, IEnumerator en)
 		{
-			foreach (Routine r in routines.ToList())
+			foreach (Routine r in routines.Where(r => r.owner == (object)owner && r.en == en).ToList())
 			{
-				if (r.owner == (object)owner && match(r))
-				{
-					Finish(r);
-				}
+				Finish(r);
 			}
 		}
 
@@ -420,7 +412,7 @@ namespace UnityEngine
 			FrameCount++;
 			Time.deltaTime = FrameTime;
 			Time.time += FrameTime;
-			foreach (GameObject go in Objects())
+			foreach (GameObject go in AllObjects())
 			{
 				foreach (Component c in go.components.ToList())
 				{
@@ -431,7 +423,7 @@ namespace UnityEngine
 					}
 				}
 			}
-			foreach (GameObject go in Objects())
+			foreach (GameObject go in AllObjects())
 			{
 				foreach (Component c in go.components.ToList())
 				{

@@ -111,12 +111,6 @@ namespace UnityEngine
 			get { return gameObject.transform; }
 		}
 
-		public string tag
-		{
-			get { return gameObject.tag; }
-			set { gameObject.tag = value; }
-		}
-
 		public override string name
 		{
 			get { return gameObject.name; }
@@ -126,16 +120,6 @@ namespace UnityEngine
 		public T GetComponent<T>()
 		{
 			return gameObject.GetComponent<T>();
-		}
-
-		public void SendMessage(string methodName)
-		{
-			gameObject.SendMessage(methodName);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			gameObject.SendMessage(methodName, value);
 		}
 
 		internal virtual Component CloneFor(GameObject go)
@@ -202,7 +186,7 @@ namespace UnityEngine
 
 		public void StopCoroutine(IEnumerator routine)
 		{
-			Engine.StopRoutines(this, r => r.en == routine);
+			Engine.StopRoutine(this, routine);
 		}
 
 		public void Invoke(string methodName, float time)
@@ -368,7 +352,7 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			foreach (GameObject go in Engine.Objects())
+			foreach (GameObject go in Engine.AllObjects())
 			{
 				if (go.name == name && go.activeInHierarchy)
 				{
@@ -392,7 +376,7 @@ namespace UnityEngine
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			List<GameObject> list = new List<GameObject>();
-			foreach (GameObject go in Engine.Objects())
+			foreach (GameObject go in Engine.AllObjects())
 			{
 				if (go.tag == tag && go.activeInHierarchy)
 				{
