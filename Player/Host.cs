@@ -29,7 +29,10 @@ namespace Player
 		public void Boot(string strScene)
 		{
 			Persistent("AppManager", "AppManager", "AppManager");
-			Persistent("SocialManager", "SocialManager", "SocialManager");
+			SocialManager social = Persistent("SocialManager", "SocialManager", "SocialManager").GetComponent<SocialManager>();
+			// The developer pages, set in the inspector.
+			social.AndroidDev_URL = "https://app.example/developer/android";
+			social.iOSDev_URL = "https://app.example/developer/ios";
 			Persistent("AudioManager", null, "AudioManager");
 			Persistent("TimeManager", null, "TimeManager");
 			Persistent("PPManager", null, "PPManager");
@@ -63,6 +66,7 @@ namespace Player
 				switch (words[0])
 				{
 					case "tap":
+						Engine.RunStarts();
 						Tap(words[1], words.Skip(2).ToArray());
 						Engine.Step();
 						break;
@@ -109,14 +113,20 @@ namespace Player
 			UnityEngine.Object.Destroy(go);
 		}
 
+		// What is shown: the text of each label, and each sprite with the sprite it draws.
 		static void Look()
 		{
-			foreach (GameObject go in Engine.AllObjects())
+			foreach (GameObject go in Engine.AllObjects().Where(o => o.activeInHierarchy))
 			{
-				UILabel label = go.GetComponent<UILabel>();
+				UILabel label = go.FindComponent<UILabel>();
 				if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
 				{
 					Engine.Out.WriteLine("label " + go.name + ": " + label.text.Replace("\n", "@"));
+				}
+				UISprite sprite = go.FindComponent<UISprite>();
+				if (sprite != null && sprite.enabled)
+				{
+					Engine.Out.WriteLine("sprite " + go.name + (string.IsNullOrEmpty(sprite.spriteName) ? "" : ": " + sprite.spriteName));
 				}
 			}
 		}
@@ -130,8 +140,19 @@ namespace Player
 				case "Title":
 					Named("resetAll", "TweenAlpha");
 					Named("setComp", "TweenAlpha");
-					Named("QuizTest", "UISprite", "BtnMng").tag = "QuizTest";
-					SceneObject(new[] { "TitleManager" }, null, null);
+					// The quiz test button turns test mode on; each press sets the next one's argument.
+					GameObject goQuizTest = Named("QuizTest", "UISprite", "BtnMng");
+					goQuizTest.tag = "QuizTest";
+					MyLib.MyMethod.setBm(ref goQuizTest, "ctrlQuizTestMode", MyLib.MyDT.EnumBtnTarget.AppManager, new[] { "2" });
+					// The stage buttons sit in the stage select, each with its lock shown.
+					Dictionary<string, string> titleLinks = new Dictionary<string, string> { { "goStgSelectPopUp", "goStgSelectPopUp" } };
+					for (int i = 1; i <= 8; i++)
+					{
+						titleLinks.Add("goStg" + i + "Btn", "goStgSelectPopUp/goStg" + i + "Btn");
+						Linked("goStgSelectPopUp/goStg" + i + "Btn/Lock" + i).GetComponent<UISprite>();
+					}
+					SceneObject(new[] { "TitleManager" }, titleLinks, null);
+					Hide("goMenuPopUp", "goStgSelectPopUp", "goScreenFlame", "goOverlay", "goWhiteFadeInOut", "goFadeIn", "goAllNonActive");
 					break;
 				case "Load":
 					SceneObject(new[] { "LoadManager" }, null, null);
@@ -149,13 +170,16 @@ namespace Player
 					links.Add("goTopObj", "TopObj");
 					SceneObject(new[] { "GameManager", "ItemManager", StageClass(AppManager.instance.iChallengeStgNum) }, links,
 						new Dictionary<string, int> { { "goArrItemSelectBg", 10 }, { "goArrItemIcon", 10 } });
+					Hide("goTalkCommon", "goTalkCommon/FullBodyBase", "goTalkCommon/FaceIconBase", "goMask", "goHeaderMask", "goHeader/PowerPinchFrame", "goOverRay",
+						"goBtnBlock", "goHpGaugeTika", "goZmItemCancelBtn", "goBgTitle", "goStgTitle", "goFade", "goFadeIn");
 					break;
 				case "Result":
 					SceneObject(new[] { "ResultManager" }, null, null);
+					Hide("goClearLogo", "goBtn", "goWhiteFadeInOut", "goFadeIn", "goAllNonActive");
 					break;
 				case "GameOver":
 					SceneObject(new[] { "GameOver" }, null, null);
-					Hide("goGameOverLogo", "goBadEndLogo1", "goBadEndLogo2", "goBadEndLogo3", "goGoTitleBtn");
+					Hide("goGameOverLogo", "goBadEndLogo1", "goBadEndLogo2", "goBadEndLogo3", "goGoTitleBtn", "goFadeIn", "goFade", "goMask");
 					break;
 				case "ChangeClothes":
 					// Linked to ttTypingText, which the first tap on the outfit already reads: the code
@@ -163,41 +187,58 @@ namespace Player
 					Typer("TyperManagerAfter", "TypingTextAfter").SetActive(true);
 					Dictionary<string, string> clothLinks = TalkLinks("TyperManagerAfter");
 					clothLinks.Add("ttTypingText", "TyperManagerAfter");
+					clothLinks.Add("uisFaceIconFace", "goFaceIconBase/Face");
+					clothLinks.Add("uisFullBodyFace", "goFullBodyBase/Face");
+					clothLinks.Add("uisFullBodyArm", "goFullBodyBase/Arm");
 					SceneObject(new[] { "ChangeClothesManager" }, clothLinks, new Dictionary<string, int> { { "uiaBodyAtlas", 9 } });
 					// The first outfit's body button plays its first talk, as the later outfits' do.
 					GameObject goBody = Linked("goBody");
 					MyLib.MyMethod.setBm(ref goBody, "setNextTalk", MyLib.MyDT.EnumBtnTarget.SceneManager, new[] { "1" });
+					Hide("goTalkCommon", "goAfterStoryBg", "goAfterStoryBg/AfterStoryTitle", "goAfterStoryBtn", "goFaceIconBase", "goFullBodyBase", "goFade", "goAllNonActive");
 					break;
 				case "CompButterfly":
 					SceneObject(new[] { "CompButterflyManager" }, null, new Dictionary<string, int> { { "goButterfrys", 14 } });
-					// Hidden until the butterfly is collected.
-					Hide(Enumerable.Range(0, 14).Select(i => "goButterfrys" + i).ToArray());
+					// Each butterfly is a sprite, hidden until it is collected.
+					foreach (string strButterfly in Enumerable.Range(0, 14).Select(i => "goButterfrys" + i))
+					{
+						Linked(strButterfly).AddComponent<UISprite>();
+						Hide(strButterfly);
+					}
+					Hide("goFade", "goAllNonActive");
 					break;
 				case "AfterStory":
 					Typer("TyperManager", "TypingTextAfter");
 					SceneObject(new[] { "AfterStoryManager" }, TalkLinks("TyperManager"), null);
+					Hide(TalkSceneHidden);
 					break;
 				case "Profile":
 					Typer("TyperManager", "TypingTextProfile");
 					SceneObject(new[] { "ProfileMananer" }, TalkLinks("TyperManager"), null);
+					Hide(TalkSceneHidden);
 					break;
 				// Gallery, NormalEnd1, NormalEnd2, BadEnd: no script in the code, blank scenes.
 			}
 		}
 
-		// The talk window as every talk scene links it: the typewriter, and the tap button inside the
-		// window (so it hides with the window).
+		// The talk window as every talk scene links it: the typewriter, and the tap button and the
+		// labels inside the window (so they hide with the window).
 		static Dictionary<string, string> TalkLinks(string strTyper)
 		{
-			return new Dictionary<string, string> { { "goTyperText", strTyper }, { "goTalkCommon", "goTalkCommon" }, { "goTap", "goTalkCommon/Tap" }, { "uisTap", "goTalkCommon/Tap" } };
+			return new Dictionary<string, string> { { "goTyperText", strTyper }, { "goTalkCommon", "goTalkCommon" }, { "goTap", "goTalkCommon/Tap" }, { "uisTap", "goTalkCommon/Tap" },
+				{ "uilFullLabel", "goTalkCommon/FullLabel" }, { "UilNameRabel", "goTalkCommon/NameLabel" } };
 		}
 
-		// Scene objects that the scene holds hidden until the code shows them.
-		static void Hide(params string[] names)
+		// What the after story and the profile show when it comes into play.
+		static readonly string[] TalkSceneHidden = { "goTalkCommon", "goFullBody", "goFaceFullIcon", "goMask", "goTitleLogo", "goBtn", "goWhiteFadeInOut", "goFadeIn", "goAllNonActive" };
+
+		// Scene objects ("name" or "name/child/…") that the scene holds hidden until the code shows them.
+		static void Hide(params string[] paths)
 		{
-			foreach (string strName in names)
+			foreach (string strPath in paths)
 			{
-				Engine.AllObjects().First(o => o.name == strName).SetActive(false);
+				string[] parts = strPath.Split('/', 2);
+				GameObject go = Engine.AllObjects().First(o => o.name == parts[0] && o.transform.parent == null);
+				(parts.Length == 1 ? go : go.transform.FindChild(parts[1]).gameObject).SetActive(false);
 			}
 		}
 
@@ -212,6 +253,11 @@ namespace Player
 				typer.GetType().GetField(strField).SetValue(typer, 0.05f);
 			}
 			typer.GetType().GetField("fFastSpeedText").SetValue(typer, 0.01f);
+			// Unity loads a serialized string as "".
+			foreach (FieldInfo f in typer.GetType().GetFields().Where(f => f.FieldType == typeof(string)))
+			{
+				f.SetValue(typer, "");
+			}
 			return go;
 		}
 
@@ -265,7 +311,9 @@ namespace Player
 				{
 					continue;
 				}
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				// Objects first, so that a widget uisX or uilX can sit on its object goX.
+				BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+				foreach (FieldInfo f in t.GetFields(flags).OrderBy(f => f.FieldType != typeof(GameObject)))
 				{
 					bool bSerialized = (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsDefined(typeof(HideInInspector));
 					if (!bSerialized || f.GetValue(c) != null)
@@ -276,6 +324,10 @@ namespace Player
 					{
 						GameObject linked = Linked(strLinked);
 						f.SetValue(c, f.FieldType == typeof(GameObject) ? linked : (object)linked.GetComponent(f.FieldType));
+					}
+					else if (typeof(UIRect).IsAssignableFrom(f.FieldType) && f.Name.StartsWith("ui") && t.GetField("go" + f.Name.Substring(3), flags)?.GetValue(c) is GameObject goPair)
+					{
+						f.SetValue(c, goPair.GetComponent(f.FieldType));
 					}
 					else if (IsSceneValue(f.FieldType))
 					{
@@ -324,10 +376,11 @@ namespace Player
 
 		// ---- prefabs that must carry one of the game's own scripts -----------------------------
 
-		// path → tag, then the scripts on the root; "-child" names a child that starts hidden.
+		// path → tag, then the scripts on the root; "-child" or "-child/…" names a child that starts hidden.
 		static readonly Dictionary<string, string[]> PrefabScripts = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase)
 		{
-			{ "still/StaffRoll", new[] { "StaffRoll", "StaffRollManager" } },
+			{ "still/StaffRoll", new[] { "StaffRoll", "StaffRollManager", "-goBg1", "-goBg2", "-goBg3", "-goBg4", "-goBg4/TrueEndLogo", "-goBg4/TELVOVOLogo" } },
+			{ "Bg/ProfileBg1", new[] { null, "-read/monsyou" } },
 			{ "Effect/KilledBySpider", new[] { null, "KilledBySpider" } },
 			{ "Story/LastQuestions", new[] { null, "-3" } },
 			{ "Common/kakinMenu", new[] { null, "-kakinbuttonkabuse1", "-kakinbuttonkabuse2", "-kakinbuttonkabuse3" } },
@@ -347,7 +400,7 @@ namespace Player
 			{
 				if (c.StartsWith("-"))
 				{
-					Engine.CreatePlaceholder(c.Substring(1), go).SetActive(false);
+					go.transform.FindChild(c.Substring(1)).gameObject.SetActive(false);
 				}
 				else
 				{

@@ -57,7 +57,14 @@ public class TypingTextAfter : MonoBehaviour
 				iTextQLen++;
 				
 				//Text 넣는 곳.
-				(GC_AftarManager ? GC_AftarManager.uilFullLabel : GC_AfterStoryManager.uilFullLabel).text = strViewText;
+				if(GC_AftarManager)
+				{
+					GC_AftarManager.uilFullLabel.text = strViewText;
+				}
+				else
+				{
+					GC_AfterStoryManager.uilFullLabel.text = strViewText;
+				}
 				fSumTimeQ = 0.0f;
 				
 				bAnimeStatus = true;

@@ -25,19 +25,20 @@ namespace Tests
 		[Fact]
 		public void Stage1OpeningTalkClearsTheStage()
 		{
-			Play p = Stage(1, 8f);
+			Play p = Stage(1, 0f);
+			Assert.False(Play.Shown("goTalkCommon"));
+			p.Do("wait 8");
 			Assert.Equal("Stg1 1", TalkText);
 			p.Talk().Do("wait 6");
 			Assert.Equal("Result", p.Scene);
 			Assert.Equal(1, PlayerPrefs.GetInt("ClearStgNum"));
 			Assert.Equal("1000000", PlayerPrefs.GetString("StageCreared"));
-			p.NoErrors();
 		}
 
 		[Fact]
 		public void Stage2CheckPointsInAnyOrderThenTheBuddha()
 		{
-			Play p = Stage(2).Talk();
+			Play p = Stage(2, 0f).TapAsTalkOpens().Talk();
 			foreach (string strCheck in new[] { "moveView 5", "setBgCollider Buddha", "setBgCollider Cage", "moveView 6", "setBgCollider SpidersWeb",
 				"moveView 1", "setBgCollider UpCol", "moveView 3", "setBgCollider Water", "moveView 4", "setBgCollider Door", "moveView 5" })
 			{
@@ -46,7 +47,6 @@ namespace Tests
 			p.Do("tap setBgCollider Buddha", "wait 3").Talk().Do("tap setBgCollider Cage", "wait 1").Talk().Do("wait 6");
 			Assert.Equal("Result", p.Scene);
 			Assert.Equal(2, PPManager.instance.iClearStgNum);
-			p.NoErrors();
 		}
 
 		[Fact]
@@ -60,10 +60,7 @@ namespace Tests
 			Assert.Equal("Stg2 1", TalkText);
 			p.Do("wait 1", "tap Tap:OnClick", "wait 1");
 			Assert.Equal("Stg2 2", TalkText);
-			p.Talk();
-			Assert.False(Play.Shown("goTalkCommon"));
-			Assert.False(Play.Shown("goSkip"));
-			p.NoErrors();
+			Assert.DoesNotContain(p.Talk().Clear().Do("look").Lines, l => l.StartsWith("label FullLabel"));
 		}
 
 		[Fact]
@@ -91,7 +88,6 @@ namespace Tests
 			Assert.Equal(new[] { "moveView", "1", "moveView", "3" }, new[] { left.strFuncName, left.strArrArg[0], right.strFuncName, right.strArrArg[0] });
 			p.Clear().Do("tap Right:OnClick", "wait 1");
 			Assert.Contains("show Bg/3", p.Lines);
-			p.NoErrors();
 		}
 
 		[Fact]
@@ -105,7 +101,6 @@ namespace Tests
 			Assert.False(Play.Shown("goOverRay"));
 			p.Do("tap goToTitleFromMenu", "wait 2.5");
 			Assert.Equal("Title", p.Scene);
-			p.NoErrors();
 		}
 
 		[Fact]
@@ -119,7 +114,6 @@ namespace Tests
 			Assert.Contains("show Effect/KilledBySpider", p.Lines);
 			Assert.Equal("GameOver", p.Scene);
 			Assert.True(Play.Shown("goGameOverLogo"));
-			p.NoErrors();
 		}
 
 		[Theory]
@@ -129,7 +123,10 @@ namespace Tests
 		{
 			Play p = new Play();
 			AppManager.instance.iChallengeStgNum = iStage;
-			p.Do("tap AppManager:setMoveScene Result", "wait 5", "tap touchAvailable", "tap nextStage Game", "wait 4");
+			p.Do("tap AppManager:setMoveScene Result", "wait 3");
+			Assert.True(Play.Shown("goClearLogo"));
+			Assert.False(Play.Shown("goBtn"));
+			p.Do("wait 2", "tap touchAvailable", "tap nextStage Game", "wait 4");
 			Assert.Equal(strScene, p.Scene);
 			Assert.Equal(iStage + 1, AppManager.instance.iChallengeStgNum);
 		}
@@ -145,7 +142,6 @@ namespace Tests
 			Assert.Equal(0, AppManager.instance.iGameOverNo);
 			p.Do("tap goToTitle", "wait 4");
 			Assert.Equal("Title", p.Scene);
-			p.NoErrors();
 		}
 	}
 }

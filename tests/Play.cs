@@ -1,5 +1,5 @@
 // Runs the game the way the start does: a fresh save folder, boot, typed commands, and the
-// printed lines to read back.
+// printed lines to read back. A script that throws fails the test.
 using System;
 using System.IO;
 using System.Linq;
@@ -24,6 +24,7 @@ namespace Tests
 			typeof(CompleteProject.PurchaseM).GetField("m_StoreController", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 			host = new Host(output, DataPath, iSeed);
 			host.Boot(strScene);
+			NoErrors();
 		}
 
 		public Play Do(params string[] lines)
@@ -31,6 +32,7 @@ namespace Tests
 			foreach (string line in lines)
 			{
 				host.Execute(line);
+				NoErrors();
 			}
 			return this;
 		}
@@ -56,14 +58,25 @@ namespace Tests
 			return this;
 		}
 
-		// Taps the talk's button until the talk window closes (a tap while typing only speeds up).
+		// Taps the talk's button a second apart, as a player reads, until the talk window closes (a
+		// tap while typing only speeds up).
 		public Play Talk(int iMaxTaps = 400)
 		{
 			for (int i = 0; i < iMaxTaps && Shown("goTalkCommon/Tap"); i++)
 			{
-				Do("tap Tap:OnClick", "wait 1");
+				Do("wait 1", "tap Tap:OnClick");
 			}
-			return this;
+			return Do("wait 1");
+		}
+
+		// Waits frame by frame until the talk window shows, then taps it at once.
+		public Play TapAsTalkOpens()
+		{
+			for (int i = 0; i < 900 && !Shown("goTalkCommon/Tap"); i++)
+			{
+				Do("wait 0.03");
+			}
+			return Do("tap Tap:OnClick");
 		}
 
 		// Whether the scene object at that path ("name" or "name/child") is active in the hierarchy.
@@ -79,7 +92,7 @@ namespace Tests
 			return go != null && go.activeInHierarchy;
 		}
 
-		public void NoErrors()
+		static void NoErrors()
 		{
 			Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors));
 		}

@@ -32,7 +32,7 @@ namespace Tests
 
 		static string Outfit()
 		{
-			return Obj("uisBody").GetComponent<UISprite>().spriteName;
+			return Obj("goBody").GetComponent<UISprite>().spriteName;
 		}
 
 		[Fact]
@@ -43,17 +43,16 @@ namespace Tests
 			p.Do("tap changeCharaBody", "tap goBody:OnClick", "wait 2");
 			Assert.Equal("chara2", Outfit());
 			Assert.True(Obj("goAfterStoryBtn").activeSelf);
-			Assert.Equal("Gallery 6", Text("uilFullLabel"));
+			Assert.Equal("Gallery 6", Text("FullLabel"));
 			p.Talk().Do("tap goToAfterStory", "wait 7");
 			Assert.True(Play.Shown("goAfterStoryBg/AfterStoryTitle"));
 			p.Do("wait 3");
-			Assert.Equal("Gallery 47", Text("uilFullLabel"));
+			Assert.Equal("Gallery 47", Text("FullLabel"));
 			p.Talk().Do("wait 3");
-			Assert.Equal("Gallery 63", Text("uilFullLabel"));
+			Assert.Equal("Gallery 63", Text("FullLabel"));
 			Assert.True(Play.Shown("goAfterStoryBg/ThanksCard"));
 			p.Do("tap cardBcAct", "tap goToTitle", "wait 4");
 			Assert.Equal("Title", p.Scene);
-			p.NoErrors();
 		}
 
 		[Fact]
@@ -64,31 +63,27 @@ namespace Tests
 			Assert.Equal(new[] { 0, 2, 13 }, Enumerable.Range(0, 14).Where(i => Obj("goButterfrys" + i).activeSelf));
 			p.Do("tap goToTitle", "wait 4");
 			Assert.Equal("Title", p.Scene);
-			p.NoErrors();
 		}
 
 		[Fact]
 		public void AfterStoryTypesItsTalkThenGoesToTheGallery()
 		{
-			Play p = new Play("AfterStory");
-			p.Do("wait 4");
-			Assert.Equal("AfterStory4 1", Text("uilFullLabel"));
+			// A tap as the first line opens, before it types, goes on to the next.
+			Play p = new Play("AfterStory").TapAsTalkOpens().Do("wait 2");
+			Assert.Equal("AfterStory4 2", Text("FullLabel"));
 			p.Talk().Do("wait 8");
 			Assert.Contains("show still/event_gojitu", p.Lines);
 			Assert.Equal("Gallery", p.Scene);
-			p.NoErrors();
 		}
 
 		[Fact]
 		public void ProfileShowsItsBackgroundAndTalkThenTheGallery()
 		{
-			Play p = new Play("Profile");
-			p.Do("wait 7");
+			Play p = new Play("Profile").TapAsTalkOpens().Do("wait 2");
 			Assert.Contains("show Bg/ProfileBg1", p.Lines);
-			Assert.Equal("Profile1 1", Text("uilFullLabel"));
+			Assert.Equal("Profile1 2", Text("FullLabel"));
 			p.Talk().Do("wait 3");
 			Assert.Equal("Gallery", p.Scene);
-			p.NoErrors();
 		}
 
 		[Fact]
@@ -101,17 +96,17 @@ namespace Tests
 			{
 				p.Do("tap changeCharaBody");
 				outfits.Add(Outfit());
+				Assert.False(Play.Shown("goAfterStoryBtn"));
 			}
 			Assert.Equal(new[] { "chara3", "chara5", "chara8", "chara9", "chara1" }, outfits);
 			List<string> talks = new List<string>();
 			for (int i = 0; i < 6; i++)
 			{
 				p.Do("tap goBody:OnClick", "wait 2");
-				talks.Add(Text("uilFullLabel"));
+				talks.Add(Text("FullLabel"));
 				p.Do("tap Tap:OnClick");
 			}
 			Assert.Equal(new[] { "Gallery 1", "Gallery 2", "Gallery 3", "Gallery 4", "Gallery 5", "Gallery 1" }, talks);
-			p.NoErrors();
 		}
 	}
 }

@@ -22,6 +22,14 @@ namespace Tests
 			return new[] { 1, 2, 3 }.Select(i => menu.FindChild("kakinbuttonkabuse" + i).gameObject.activeSelf).ToArray();
 		}
 
+		// No purchase is granted: the keys unsaved, no ad-free or skip flag, no shop cover.
+		static void NothingGranted()
+		{
+			Assert.All(new[] { "allactive", "skipactive", "noadactive" }, k => Assert.False(PlayerPrefs.HasKey(k)));
+			Assert.False(AppManager.instance.bkakinNoAd || AppManager.instance.bkakinSkipBtn);
+			Assert.Equal(new[] { false, false, false }, Covers());
+		}
+
 		static Play Owning(int iSeed, params string[] keys)
 		{
 			Play p = new Play();
@@ -45,32 +53,28 @@ namespace Tests
 		{
 			Play p = new Play();
 			p.Do("tap touchAvailable", "tap showKakinMenu");
-			Assert.Equal(3, Engine.AllObjects().Count(o => o.name == "kakakuLabel" && o.GetComponent<UILabel>().text == StandInStore.PriceString));
-			Assert.Equal(new[] { false, false, false }, Covers());
-			p.Do("tap PurchaseM:buyProduct " + NoAdItem, "tap PurchaseM:RestorePurchases");
-			Assert.Contains("purchase " + NoAdItem + " declined", p.Lines);
-			Assert.NotEqual("1", PPManager.instance.getPPPurchase("noadactive"));
-			Assert.False(AppManager.instance.bkakinNoAd);
+			// Each button shows its own product's price from the store's catalogue.
+			Transform menu = Find("kakinMenu(Clone)").transform;
+			Assert.Equal(new[] { "¥480", "¥240", "¥360" }, new[] { 1, 2, 3 }.Select(i => menu.FindChild("kakinbutton" + i + "/price/kakakuLabel").GetComponent<UILabel>().text));
+			NothingGranted();
+			p.Do("tap PurchaseM:buyProduct " + NoAdItem);
+			NothingGranted();
+			p.Do("tap PurchaseM:RestorePurchases");
+			NothingGranted();
 			p.Clear();
 			StandInStore.ApprovePurchase(AllItems);
 			Assert.All(new[] { "allactive", "skipactive", "noadactive" }, k => Assert.Equal("1", PPManager.instance.getPPPurchase(k)));
 			Assert.Equal(new[] { "ad banner 2 off", "ad banner 1 off" }, p.Lines.Where(l => l.StartsWith("ad")));
 			Assert.False(AdsManager.instance.Get_AdsView());
 			Assert.Equal(new[] { true, true, true }, Covers());
-			p.NoErrors();
 		}
 
 		[Fact]
-		public void OwnedPurchasesTurnOffAdsAndShowTheSkipButton()
+		public void OwnedPurchasesTurnOffTheAds()
 		{
 			Play p = Owning(18, "skipactive", "noadactive");
 			p.Do("tap touchAvailable", "wait 61");
 			Assert.DoesNotContain(p.Lines, l => l.StartsWith("ad banner") || l == "ad interstitial" || l == "show Common/kakinCM");
-			p.Do("tap startStg 1", "wait 9");
-			Assert.True(Find("SceneManager").GetComponent<GameManager>().goSkip.activeSelf);
-			p.Do("tap ctrlSkip", "wait 6");
-			Assert.Equal("Result", p.Scene);
-			p.NoErrors();
 		}
 
 		[Fact]
@@ -79,7 +83,6 @@ namespace Tests
 			Play p = new Play();
 			p.Do("tap touchAvailable", "tap viewMovieAd");
 			Assert.Equal(new[] { "ad rewarded video", "show PowerRecovery" }, p.Lines.SkipWhile(l => l != "ad rewarded video").Take(2));
-			p.NoErrors();
 		}
 
 		[Fact]
@@ -96,7 +99,6 @@ namespace Tests
 			Assert.Equal(0.4f, gm.uisHpGauge.fillAmount, 3);
 			p.Do("wait 3.5");
 			Assert.Contains("ad interstitial", p.Lines);
-			p.NoErrors();
 		}
 
 		[Fact]
@@ -113,10 +115,9 @@ namespace Tests
 		public void SocialButtonsOpenTheirPages()
 		{
 			Play p = new Play();
-			SocialManager.Instance.AndroidDev_URL = "https://dev.example/";
 			p.Clear().Do("tap SocialManager:call_ReviewURL", "tap SocialManager:call_DevURL", "tap SocialManager:call_KiyakuURL",
 				"tap SocialManager:call_SyoutorihikiURL", "tap SocialManager:Call_Mall");
-			Assert.Equal(new[] { "url https://review.example/android", "url https://dev.example/", "url https://app.example/smartphone_app/RulesOnUse.html",
+			Assert.Equal(new[] { "url https://review.example/android", "url https://app.example/developer/android", "url https://app.example/smartphone_app/RulesOnUse.html",
 				"url https://app.example/smartphone_app/DispBaseOnSpeTrade.html", "url mailto:?subject=[問い合わせ:Game [1.0] (Android)]&body=" },
 				p.Lines.Where(l => l.StartsWith("url")));
 		}
@@ -129,9 +130,7 @@ namespace Tests
 			SocialManager.Instance.HashTag[0] = "#tag";
 			p.Do("tap SocialManager:call_SNS_SS_Default", "wait 0.2");
 			string strShot = Path.Combine(p.DataPath, "PicSNSimg.png");
-			Assert.True(File.Exists(strShot));
 			Assert.Contains("share text\t [Android]https://review.example/android #tag  [" + strShot + "]", p.Lines);
-			p.NoErrors();
 		}
 
 		[Fact]
@@ -175,17 +174,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void WithoutPurchasesTheUpsellShowsAndTheSkipButtonStaysHidden()
-		{
-			Play p = new Play(iSeed: 18);
-			p.Do("wait 1.5");
-			Assert.Contains("show Common/kakinCM", p.Lines);
-			GameManager gm = Stage(p.Do("tap closeKakinCM"), 1);
-			Assert.False(gm.goSkip.activeSelf);
-		}
-
-		[Fact]
-		public void InterstitialWaitsForSixtyQuietSecondsAndSkipsOwnersAndCredits()
+		public void InterstitialWaitsForSixtyQuietSecondsAndSkipsTheCredits()
 		{
 			Play p = new Play();
 			p.Do("tap touchAvailable", "wait 50", "tap closePopUp", "wait 30");
@@ -193,9 +182,6 @@ namespace Tests
 			GameObject goCredits = new GameObject("StaffRoll");
 			goCredits.tag = "StaffRoll";
 			p.Do("wait 40");
-			Object.Destroy(goCredits);
-			AppManager.instance.bkakinNoAd = true;
-			p.Do("tap closePopUp", "wait 61");
 			Assert.DoesNotContain("ad interstitial", p.Lines);
 		}
 

@@ -85,7 +85,6 @@ namespace Tests
 			Assert.Equal("Result", p.Scene);
 			Assert.Equal(iStage, PPManager.instance.iClearStgNum);
 			Assert.Equal('1', PlayerPrefs.GetString("StageCreared")[iStage - 1]);
-			p.NoErrors();
 		}
 
 		[Fact]
@@ -152,7 +151,6 @@ namespace Tests
 			Run(p, "talk; mv 4 3 2; get item2; talk; mv 3; sel 2; bg Water");
 			Assert.Equal("Stg3 11", TalkText);
 			Assert.Equal("itemicon_item2_2", Comp<UISprite>("goArrItemIcon1").spriteName);
-			p.NoErrors();
 		}
 
 		[Fact]
@@ -184,7 +182,6 @@ namespace Tests
 			Assert.Equal(2, PlayerPrefs.GetInt("NowQuizNo"));
 			Assert.Equal("1100000000000000000", PlayerPrefs.GetString("CompQuiz"));
 			Assert.True(Play.Shown("goFooterBtn"));
-			p.NoErrors();
 		}
 
 		[Fact]
@@ -205,7 +202,6 @@ namespace Tests
 			Assert.Equal("00110000000000", PlayerPrefs.GetString("Butterfry"));
 			Assert.DoesNotContain("show Common/GalleryOpen", p.Lines);
 			Assert.False(Engine.AllObjects().First(o => o.name == "Butterfly_4").activeInHierarchy);
-			p.NoErrors();
 		}
 
 		[Fact]
@@ -228,7 +224,6 @@ namespace Tests
 			Run(p, "sel 2");
 			Assert.Equal("item2", im.sCorrentZmUpItem);
 			Assert.Equal("Stg3 10", TalkText);
-			p.NoErrors();
 		}
 	}
 }

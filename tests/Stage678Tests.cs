@@ -90,7 +90,6 @@ namespace Tests
 			Assert.Equal("Result", p.Scene);
 			Assert.Equal(6, PPManager.instance.iClearStgNum);
 			Assert.Equal("0000010", PlayerPrefs.GetString("StageCreared"));
-			p.NoErrors();
 		}
 
 		[Fact]
@@ -100,7 +99,6 @@ namespace Tests
 				"tap setBgCollider Rope", "talk", "tap setBgCollider Rope", "wait 12", "talk", "wait 5");
 			Assert.Equal("Result", p.Scene);
 			Assert.Equal(7, PPManager.instance.iClearStgNum);
-			p.NoErrors();
 		}
 
 		[Fact]
@@ -112,7 +110,6 @@ namespace Tests
 			Assert.Equal("GameOver", p.Scene);
 			Assert.Equal(1, PlayerPrefs.GetInt("ClearBadEnd1"));
 			Assert.True(Play.Shown("goBadEndLogo1"));
-			p.NoErrors();
 		}
 
 		[Fact]
@@ -123,7 +120,6 @@ namespace Tests
 			Assert.Equal("GameOver", p.Scene);
 			Assert.Equal(1, PlayerPrefs.GetInt("ClearBadEnd2"));
 			Assert.True(Play.Shown("goBadEndLogo2"));
-			p.NoErrors();
 		}
 
 		[Fact]
@@ -135,7 +131,6 @@ namespace Tests
 			Assert.Equal("GameOver", p.Scene);
 			Assert.Equal(1, PlayerPrefs.GetInt("ClearBadEnd3"));
 			Assert.True(Play.Shown("goBadEndLogo3"));
-			p.NoErrors();
 		}
 
 		[Fact]
@@ -146,7 +141,6 @@ namespace Tests
 			Assert.Equal(1, PlayerPrefs.GetInt("ClearNormalEnd"));
 			p.Do("tap goToTitle", "wait 6");
 			Assert.Equal("Title", p.Scene);
-			p.NoErrors();
 		}
 
 		[Fact]
@@ -156,7 +150,9 @@ namespace Tests
 			Assert.True(AnswerThreeShown);
 			Go(p, "tap answerQuestion 3", "wait 6", "talk", "wait 3", "talk", "wait 8", "talk", "wait 5");
 			GameObject roll = GameObject.FindWithTag("StaffRoll");
-			Assert.NotNull(roll.GetComponent<StaffRollManager>());
+			// The backgrounds and logos come in one by one as the credits roll.
+			Assert.Equal(new[] { "goBg1" }, new[] { "goBg1", "goBg2", "goBg3", "goBg4" }.Where(b => roll.transform.FindChild(b).gameObject.activeSelf));
+			Assert.False(Play.Shown("MiddleObj/TrueEndLogo") || Play.Shown("MiddleObj/TELVOVOLogo"));
 			Assert.Equal(1, PlayerPrefs.GetInt("ClearTrueEnd"));
 			Assert.Equal(1, PlayerPrefs.GetInt("FirstTrueEnd"));
 			p.Clear().Do("tap StaffRoll(Clone):screenComp", "wait 95");
@@ -169,7 +165,6 @@ namespace Tests
 			Assert.True(roll.transform.FindChild("goTitleBtn").gameObject.activeSelf);
 			p.Do("tap goToTitle", "wait 6");
 			Assert.Equal("Title", p.Scene);
-			p.NoErrors();
 		}
 	}
 }

@@ -6,12 +6,6 @@ namespace Tests
 {
 	public class TitleTests
 	{
-		static bool LockShown(int i)
-		{
-			GameObject btn = Engine.AllObjects().First(o => o.name == "goStg" + i + "Btn");
-			return btn.transform.FindChild("Lock" + i).gameObject.GetComponent<UISprite>().enabled;
-		}
-
 		[Fact]
 		public void StartShowsTheTitleWithMusicAndBanners()
 		{
@@ -21,7 +15,6 @@ namespace Tests
 			Assert.Contains("ad banner 1 on", p.Lines);
 			Assert.False(AppManager.instance.bkakinNoAd);
 			Assert.False(AppManager.instance.bkakinSkipBtn);
-			p.NoErrors();
 		}
 
 		[Fact]
@@ -40,10 +33,9 @@ namespace Tests
 		{
 			Play p = new Play();
 			PPManager.instance.setPP("ClearStgNum", 2);
-			p.Clear().Do("tap setStgSelectPopUp");
+			p.Clear().Do("tap setStgSelectPopUp", "look");
 			Assert.Contains("sound stagebgm", p.Lines);
-			Assert.False(LockShown(3));
-			Assert.True(LockShown(4));
+			Assert.Equal(new[] { 4, 5, 6, 7, 8 }, Enumerable.Range(1, 8).Where(i => p.Lines.Contains("sprite Lock" + i)));
 			p.Clear().Do("tap closeStgSelectPopUp");
 			Assert.Contains("sound bgm2", p.Lines);
 			p.Do("tap setStgSelectPopUp", "tap startStg 3", "wait 2.5");
@@ -54,7 +46,13 @@ namespace Tests
 		[Fact]
 		public void MenuHelpAndUpsellOpenAndClose()
 		{
-			Play p = new Play();
+			Play p = new Play(iSeed: 18);
+			p.Do("wait 1.5");
+			Assert.Contains("show Common/kakinCM", p.Lines);
+			Assert.True(Play.Shown("goOverlay"));
+			p.Do("tap closeKakinCM");
+			Assert.False(Play.Shown("goOverlay"));
+			Assert.DoesNotContain(Engine.AllObjects(), o => o.name == "kakinCM(Clone)");
 			GameObject menu = Engine.AllObjects().First(o => o.name == "goMenuPopUp");
 			p.Do("tap setMenuPopUp");
 			Assert.True(menu.activeSelf);
@@ -64,9 +62,6 @@ namespace Tests
 			Assert.Contains("show Common/Help", p.Lines);
 			p.Do("tap closeHelp");
 			Assert.DoesNotContain(Engine.AllObjects(), o => o.name == "Help(Clone)");
-			p.Do("tap closeKakinCM");
-			Assert.False(Engine.AllObjects().First(o => o.name == "goOverlay").activeSelf);
-			p.NoErrors();
 		}
 
 		[Theory]
@@ -102,9 +97,9 @@ namespace Tests
 		public void DebugToolsSetAndResetProgress()
 		{
 			Play p = new Play();
-			p.Do("tap AppManager:ctrlQuizTestMode 2");
+			p.Do("tap QuizTest:OnClick");
 			Assert.True(AppManager.instance.bDebugQuizMode);
-			p.Do("tap AppManager:ctrlQuizTestMode 1");
+			p.Do("tap QuizTest:OnClick");
 			Assert.False(AppManager.instance.bDebugQuizMode);
 			p.Do("tap debugSetComp");
 			Assert.Equal(7, PPManager.instance.iClearStgNum);
@@ -119,7 +114,6 @@ namespace Tests
 			p.Do("tap debugSetNormalEndClear");
 			Assert.Equal(7, PlayerPrefs.GetInt("ClearStgNum"));
 			Assert.Equal(1, PlayerPrefs.GetInt("ClearNormalEnd"));
-			p.NoErrors();
 		}
 
 		[Theory]

@@ -1,5 +1,5 @@
 // Stand-in for Unity IAP (the 1.x IStoreListener API). The store initializes with the products the
-// builder names and answers every purchase unpaid (OnPurchaseFailed); restoring finds nothing.
+// builder names, each at its price in StorePrices.txt, and answers every purchase unpaid (OnPurchaseFailed); restoring finds nothing.
 // Only a test's own call to StandInStore.ApprovePurchase completes a purchase.
 using System;
 using System.Collections;
@@ -205,11 +205,10 @@ namespace UnityEngine.Purchasing
 		}
 	}
 
-	// The local store: it lists the products with the price string it is set to, declines every
+	// The local store: it lists the products at the prices of its catalogue, declines every
 	// purchase, and restores nothing.
 	public class StandInStore : IStoreController, IExtensionProvider, IAppleExtensions
 	{
-		public static string PriceString = "---";
 		internal static StandInStore current;
 
 		readonly IStoreListener listener;
@@ -219,9 +218,22 @@ namespace UnityEngine.Purchasing
 		internal StandInStore(IStoreListener listener, List<ProductDefinition> definitions)
 		{
 			this.listener = listener;
+			Dictionary<string, string> prices = new Dictionary<string, string>();
+			using (System.IO.StreamReader reader = new System.IO.StreamReader(typeof(StandInStore).Assembly.GetManifestResourceStream("StorePrices.txt")))
+			{
+				string strLine;
+				while ((strLine = reader.ReadLine()) != null)
+				{
+					string[] cells = strLine.Split('\t');
+					if (cells.Length == 2)
+					{
+						prices[cells[0]] = cells[1];
+					}
+				}
+			}
 			products = new ProductCollection
 			{
-				all = definitions.Select(d => new Product { definition = d, metadata = new ProductMetadata { localizedPriceString = PriceString }, availableToPurchase = true }).ToArray(),
+				all = definitions.Select(d => new Product { definition = d, metadata = new ProductMetadata { localizedPriceString = prices[d.id] }, availableToPurchase = true }).ToArray(),
 			};
 		}
 

@@ -412,17 +412,7 @@ namespace UnityEngine
 			FrameCount++;
 			Time.deltaTime = FrameTime;
 			Time.time += FrameTime;
-			foreach (GameObject go in AllObjects())
-			{
-				foreach (Component c in go.components.ToList())
-				{
-					if (c.bAwoken && !c.bStarted && !c.bDestroyed && go.activeInHierarchy && (!(c is Behaviour b) || b.enabled))
-					{
-						c.bStarted = true;
-						CallMessage(c, "Start");
-					}
-				}
-			}
+			RunStarts();
 			foreach (GameObject go in AllObjects())
 			{
 				foreach (Component c in go.components.ToList())
@@ -453,6 +443,23 @@ namespace UnityEngine
 				string s = strPendingScene;
 				strPendingScene = null;
 				LoadSceneNow(s);
+			}
+		}
+
+		// Start of every component that has woken and not started yet; Unity runs it before the
+		// frame's input and updates.
+		public static void RunStarts()
+		{
+			foreach (GameObject go in AllObjects())
+			{
+				foreach (Component c in go.components.ToList())
+				{
+					if (c.bAwoken && !c.bStarted && !c.bDestroyed && go.activeInHierarchy && (!(c is Behaviour b) || b.enabled))
+					{
+						c.bStarted = true;
+						CallMessage(c, "Start");
+					}
+				}
 			}
 		}
 

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's object model (UnityEngine.Object, GameObject, Component,
 // Behaviour, MonoBehaviour, Transform): only the members the game's scripts call, with the engine
-// rules they rely on (see DESIGN.md "The engine stand-in").
+// rules they rely on.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -306,7 +306,8 @@ namespace UnityEngine
 			return bPlaceholder && !type.IsAbstract ? AddComponent(type) : null;
 		}
 
-		internal T FindComponent<T>() where T : Component
+		// A component the object holds, without making one on a placeholder.
+		public T FindComponent<T>() where T : Component
 		{
 			foreach (Component c in components)
 			{
