@@ -187,6 +187,8 @@ namespace Player
 					Typer("TyperManagerAfter", "TypingTextAfter").SetActive(true);
 					Dictionary<string, string> clothLinks = TalkLinks("TyperManagerAfter");
 					clothLinks.Add("ttTypingText", "TyperManagerAfter");
+					clothLinks.Add("goBody", "goCharaBase/goBody");
+					clothLinks.Add("uisFace", "goCharaBase/goBody/Face");
 					clothLinks.Add("uisFaceIconFace", "goFaceIconBase/Face");
 					clothLinks.Add("uisFullBodyFace", "goFullBodyBase/Face");
 					clothLinks.Add("uisFullBodyArm", "goFullBodyBase/Arm");
@@ -194,6 +196,8 @@ namespace Player
 					// The first outfit's body button plays its first talk, as the later outfits' do.
 					GameObject goBody = Linked("goBody");
 					MyLib.MyMethod.setBm(ref goBody, "setNextTalk", MyLib.MyDT.EnumBtnTarget.SceneManager, new[] { "1" });
+					// The epilogue button is drawn as a sprite.
+					Linked("goAfterStoryBtn").AddComponent<UISprite>();
 					Hide("goTalkCommon", "goAfterStoryBg", "goAfterStoryBg/AfterStoryTitle", "goAfterStoryBtn", "goFaceIconBase", "goFullBodyBase", "goFade", "goAllNonActive");
 					break;
 				case "CompButterfly":
