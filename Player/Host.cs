@@ -194,7 +194,7 @@ namespace Player
 					clothLinks.Add("uisFullBodyArm", "goFullBodyBase/Arm");
 					SceneObject(new[] { "ChangeClothesManager" }, clothLinks, new Dictionary<string, int> { { "uiaBodyAtlas", 9 } });
 					// The first outfit's body button plays its first talk, as the later outfits' do.
-					GameObject goBody = Linked("goBody");
+					GameObject goBody = Linked("goCharaBase/goBody");
 					MyLib.MyMethod.setBm(ref goBody, "setNextTalk", MyLib.MyDT.EnumBtnTarget.SceneManager, new[] { "1" });
 					// The epilogue button is drawn as a sprite.
 					Linked("goAfterStoryBtn").AddComponent<UISprite>();

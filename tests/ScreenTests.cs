@@ -91,6 +91,9 @@ namespace Tests
 		{
 			// Some of each: outfits 5, 8 and 9 open; 2, 4, 6 and 7 need all of one kind.
 			Play p = WithProgress("ChangeClothes", "1" + new string('0', 13), "1" + new string('0', 18), "ClearBadEnd1");
+			p.Do("tap goBody:OnClick", "wait 2");
+			Assert.Equal("Gallery 1", Text("FullLabel"));
+			p.Do("tap Tap:OnClick");
 			List<string> outfits = new List<string>();
 			for (int i = 0; i < 5; i++)
 			{
