@@ -149,7 +149,7 @@ namespace Player
 					for (int i = 1; i <= 8; i++)
 					{
 						titleLinks.Add("goStg" + i + "Btn", "goStgSelectPopUp/goStg" + i + "Btn");
-						Linked("goStgSelectPopUp/goStg" + i + "Btn/Lock" + i).GetComponent<UISprite>();
+						Linked("goStgSelectPopUp/goStg" + i + "Btn/Lock" + i).AddComponent<UISprite>();
 					}
 					SceneObject(new[] { "TitleManager" }, titleLinks, null);
 					Hide("goMenuPopUp", "goStgSelectPopUp", "goScreenFlame", "goOverlay", "goWhiteFadeInOut", "goFadeIn", "goAllNonActive");
@@ -228,7 +228,7 @@ namespace Player
 		// labels inside the window (so they hide with the window).
 		static Dictionary<string, string> TalkLinks(string strTyper)
 		{
-			return new Dictionary<string, string> { { "goTyperText", strTyper }, { "goTalkCommon", "goTalkCommon" }, { "goTap", "goTalkCommon/Tap" }, { "uisTap", "goTalkCommon/Tap" },
+			return new Dictionary<string, string> { { "goTyperText", strTyper }, { "goTalkCommon", "goTalkCommon" }, { "goTap", "goTalkCommon/Tap" },
 				{ "uilFullLabel", "goTalkCommon/FullLabel" }, { "UilNameRabel", "goTalkCommon/NameLabel" } };
 		}
 
@@ -240,9 +240,7 @@ namespace Player
 		{
 			foreach (string strPath in paths)
 			{
-				string[] parts = strPath.Split('/', 2);
-				GameObject go = Engine.AllObjects().First(o => o.name == parts[0] && o.transform.parent == null);
-				(parts.Length == 1 ? go : go.transform.FindChild(parts[1]).gameObject).SetActive(false);
+				Linked(strPath).SetActive(false);
 			}
 		}
 

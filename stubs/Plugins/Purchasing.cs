@@ -1,5 +1,6 @@
 // Stand-in for Unity IAP (the 1.x IStoreListener API). The store initializes with the products the
-// builder names, each at its price in StorePrices.txt, and answers every purchase unpaid (OnPurchaseFailed); restoring finds nothing.
+// builder names, each at its price in StorePrices.txt, and answers every purchase unpaid
+// (OnPurchaseFailed); restoring finds nothing.
 // Only a test's own call to StandInStore.ApprovePurchase completes a purchase.
 using System;
 using System.Collections;
