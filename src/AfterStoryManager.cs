@@ -645,6 +645,7 @@ public class AfterStoryManager : MonoBehaviour {
         MyLib.MyMethod.setTweenTag("CharaIconSet");
 
         //会話制御
+        goTyperText.SetActive(true);
         goTap.SetActive(true);
         goTalkCommon.SetActive(true);
         ttTypingText.fIntervalQ = ttTypingText.fNormalSpeedText;

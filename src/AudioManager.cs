@@ -218,9 +218,7 @@ public class AudioManager : MonoBehaviour {
     private void PlaySound(string SoundName) {
         // Check for SOUND
         for (int i = 0; i < MAX_SOUND; i++) {
-            // The first loop that runs into a free slot before finding the name will throw, since
-            // ASource.clip is read without a null check on ASource. The same holds for the other
-            // loops below that test only the clip.
+            // A free slot has no name, so the name test skips it before its ASource is read.
             if (SoundName == C_SoundClass[i].SoundName && null != C_SoundClass[i].ASource.clip) {
                 // Stopping first makes a repeated _Play restart the clip from the beginning
                 // instead of being ignored.
@@ -340,7 +338,7 @@ public class AudioManager : MonoBehaviour {
         // An empty name returns 0 without scanning; a null name throws on .Length.
         if (0 != SoundName.Length) {
             for (int i = 0; i < MAX_SOUND; i++) {
-                if (null != C_SoundClass[i].ASource.clip) {
+                if (null != C_SoundClass[i].ASource && null != C_SoundClass[i].ASource.clip) {
                     if (SoundName == C_SoundClass[i].SoundName) {
                         return C_SoundClass[i].ASource.clip.length;
                     }
@@ -354,7 +352,7 @@ public class AudioManager : MonoBehaviour {
     private float ReturnSoundVolume(string SoundName) {
         if (0 != SoundName.Length) {
             for (int i = 0; i < MAX_SOUND; i++) {
-                if (null != C_SoundClass[i].ASource.clip) {
+                if (null != C_SoundClass[i].ASource && null != C_SoundClass[i].ASource.clip) {
                     if (SoundName == C_SoundClass[i].SoundName) {
                         return C_SoundClass[i].ASource.volume;
                     }

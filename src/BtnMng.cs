@@ -121,10 +121,10 @@ public class BtnMng : MonoBehaviour
 				goTarget.SendMessage(strFuncName);
 			}
 		}
-		// Clears the game-mode block after sending; AppButtonFlg is left unchanged.
+		// Clears the game-mode and app-mode blocks after sending.
 		bBtnActCommonFlg = false;
 		BtnActController.GameButtonFlg = false;
-		BtnActController.GameButtonFlg = false;
+		BtnActController.AppButtonFlg = false;
 	}
 
 	private IEnumerator scOnClick()

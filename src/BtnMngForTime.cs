@@ -98,9 +98,9 @@ public class BtnMngForTime : MonoBehaviour
 				goTarget.SendMessage(strFuncName);
 			}
 		}
-		// Clears the game-mode block even though this class never checks it.
+		// Clears the game-mode and app-mode blocks even though this class never checks them.
 		BtnActController.GameButtonFlg = false;
-		BtnActController.GameButtonFlg = false;
+		BtnActController.AppButtonFlg = false;
 	}
 
 	private IEnumerator scOnClick()

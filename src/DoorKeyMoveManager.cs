@@ -10,8 +10,10 @@ public class DoorKeyMoveManager : MonoBehaviour {
 	int iPosNo = 0;
 	float fRightMoveAdd = 39.1f;
 	float fLeftMoveAdd = -39.1f;
+	float fCenterX;
 	void Start () {
 		twpDoorKey = this.gameObject.GetComponent<TweenPosition>();
+		fCenterX = this.gameObject.transform.localPosition.x;
 	}
 	public void rightMove(){
 		moveTween("Right");
@@ -21,14 +23,14 @@ public class DoorKeyMoveManager : MonoBehaviour {
 	}
 	private void moveTween( string sPos ){
 		// The tween starts from the current position, so a step taken mid-tween continues from
-		// where the key is.
+		// where the key is, and ends on the stop that iPosNo names.
 		twpDoorKey.from.x = this.gameObject.transform.localPosition.x;
 		switch( sPos ){
 		case "Right":
 			if(iPosNo==-1 || iPosNo == 0){		// 今の位置が左か真ん中だったら
 				twpDoorKey.ResetToBeginning();
 				iPosNo++;
-				twpDoorKey.to.x = twpDoorKey.from.x + fRightMoveAdd;
+				twpDoorKey.to.x = fCenterX + iPosNo * fRightMoveAdd;
 			}else {
 				iPosNo = 1;
 				return;
@@ -38,7 +40,7 @@ public class DoorKeyMoveManager : MonoBehaviour {
 			if(iPosNo==1 || iPosNo == 0){		// 今の位置が右か真ん中だったら
 				twpDoorKey.ResetToBeginning();
 				iPosNo--;
-				twpDoorKey.to.x = twpDoorKey.from.x + fLeftMoveAdd;
+				twpDoorKey.to.x = fCenterX - iPosNo * fLeftMoveAdd;
 			}else {
 				iPosNo = -1;
 				return;

@@ -604,8 +604,7 @@ public class ProfileMananer : MonoBehaviour
         }
         ttTypingText.bWaitTalk = true;
         yield return new WaitForSeconds(fInterbal);
-        // Writes the name saved by setFullBody or setIcon during the pause. For characters whose
-        // branch saves no name, the value left from an earlier line is shown.
+        // Writes the name saved by setFullBody or setIcon during the pause.
         UilNameRabel.GetComponent<UILabel>().text = strTmpKankakuName;
         MyMethod.resetReverseTweenTag("TalkSet");
         yield return new WaitForSeconds(0.5f);
@@ -622,6 +621,7 @@ public class ProfileMananer : MonoBehaviour
         }
         MyMethod.setTweenTag("CharaSet");
         MyMethod.setTweenTag("CharaIconSet");
+        goTyperText.SetActive(true);
         goTap.SetActive(true);
         goTalkCommon.SetActive(true);
         ttTypingText.fIntervalQ = ttTypingText.fNormalSpeedText;
@@ -912,7 +912,7 @@ public class ProfileMananer : MonoBehaviour
                     strTmpKankakuName = "内海 千夏";
                     break;
                 }
-                if (bFirstCharaActive && bSecondCharaActive && (iNameControlFlg == 0))
+                if (bFirstCharaActive && bSecondCharaActive && (iNameControlFlg == 1))
                 {
                     break;
                 }
@@ -930,7 +930,7 @@ public class ProfileMananer : MonoBehaviour
                     UilNameRabel.GetComponent<UILabel>().text = string.Empty;
                     strTmpKankakuName = "土御門 麗香"; break;
                 }
-                if (bFirstCharaActive && bSecondCharaActive && (iNameControlFlg == 0))
+                if (bFirstCharaActive && bSecondCharaActive && (iNameControlFlg == 1))
                 {
                     break;
                 }
@@ -946,6 +946,7 @@ public class ProfileMananer : MonoBehaviour
                 if (strKankakuNum == "1")
                 {
                     UilNameRabel.GetComponent<UILabel>().text = string.Empty;
+                    strTmpKankakuName = "取巻 泰子";
                     break;
                 }
                 if (bFirstCharaActive && bSecondCharaActive && (iNameControlFlg == 1))
@@ -964,6 +965,7 @@ public class ProfileMananer : MonoBehaviour
                 if (strKankakuNum == "1")
                 {
                     UilNameRabel.GetComponent<UILabel>().text = string.Empty;
+                    strTmpKankakuName = "霧島 小枝";
                     break;
                 }
                 if (bFirstCharaActive && bSecondCharaActive && (iNameControlFlg == 1))
@@ -1001,6 +1003,7 @@ public class ProfileMananer : MonoBehaviour
                 if (strKankakuNum == "1")
                 {
                     UilNameRabel.GetComponent<UILabel>().text = string.Empty;
+                    strTmpKankakuName = "園原 彩虹";
                     break;
                 }
                 if (bFirstCharaActive && bSecondCharaActive && (iNameControlFlg == 1))
@@ -1074,9 +1077,11 @@ public class ProfileMananer : MonoBehaviour
                 if (strKankakuNum == "1")
                 {
                     UilNameRabel.GetComponent<UILabel>().text = string.Empty;
+                    strTmpKankakuName = "取巻 泰子";
                     break;
                 }
                 UilNameRabel.GetComponent<UILabel>().text = "取巻 泰子";
+                iNameControlFlg = 1;
                 break;
             case "4":
                 uilFullLabel.color = new Color32(255, 255, 255, 255);
@@ -1108,6 +1113,7 @@ public class ProfileMananer : MonoBehaviour
                     break;
                 }
                 UilNameRabel.GetComponent<UILabel>().text = "穴作";
+                iNameControlFlg = 1;
                 break;
             case "6":
                 uilFullLabel.color = new Color32(255, 255, 255, 255);
@@ -1117,6 +1123,7 @@ public class ProfileMananer : MonoBehaviour
                 if (strKankakuNum == "1")
                 {
                     UilNameRabel.GetComponent<UILabel>().text = string.Empty;
+                    strTmpKankakuName = "園原 彩虹";
                     break;
                 }
                 if (bFirstCharaActive && bSecondCharaActive && (iNameControlFlg == 1))
@@ -1187,7 +1194,7 @@ public class ProfileMananer : MonoBehaviour
     /// </summary>
     private void setNameLabel(string strCharaNum)
     {
-        if (bFirstCharaActive && bSecondCharaActive && (iNameControlFlg == 0))
+        if (bFirstCharaActive && bSecondCharaActive && (iNameControlFlg == 1))
         {
             return;
         }

@@ -274,10 +274,10 @@ public class SocialManager : MonoBehaviour
 
 			string mOSVersion = "Android";
 
-			// The subject and body go into the mailto URL without escaping.
+			// The subject and body are escaped for the mailto URL.
 			mTitle = "[問い合わせ:" + Application.productName + " [" + Application.version + "] (" + mOSVersion + ")]";
   
-			Application.OpenURL ("mailto:" + email + "?subject=" + mTitle + "&body=" + mBody);
+			Application.OpenURL ("mailto:" + email + "?subject=" + Uri.EscapeDataString(mTitle) + "&body=" + Uri.EscapeDataString(mBody));
     }
 
     //------------------------------------------

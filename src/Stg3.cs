@@ -160,8 +160,8 @@ public class Stg3 : StgBase
         goCage = goBg.transform.FindChild("Cage").gameObject;
         goCage.SetActive(!bCageOpen);
 
-        // bBeeAct stays true after the swarm event, so the bees come back whenever room 5 is
-        // rebuilt until they are destroyed. Old iTween paths are cleared first so the new bee
+        // bBeeAct stays true from the swarm event until the third bee is swatted, so the bees come
+        // back whenever room 5 is rebuilt until then. Old iTween paths are cleared first so the new bee
         // object can register its own.
         if (bBeeAct)
         {
@@ -352,6 +352,7 @@ public class Stg3 : StgBase
                     {
                         AudioManager.instance._StopEffect("bee", 1);
                         destroyObj(goBee);
+                        bBeeAct = false;
                         GC_ItemManager.costItemCommon("item1");
                         ctrlTalk(100, true, true, false);
                     }

@@ -858,7 +858,7 @@ public class Stg5 : StgBase
         goBg9LightEffect.SetActive(true);
 
         yield return new WaitForSeconds(0.5f);
-        goBg9LightEffect.SetActive(true);
+        goBg9Shadows.SetActive(false);
         setAllNotActive(false, 7000);
         ctrlTalk(69, true, true);
     }

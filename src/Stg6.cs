@@ -80,7 +80,7 @@ public class Stg6 : StgBase {
         AudioManager.instance._SetData("dokkosyo2", enumSoundType.SE, false, 0.5f, false);
         AudioManager.instance._SetData("butudan", enumSoundType.SE, false, 1.0f, false);
         // SE
-        AudioManager.instance._SetData("asi1", enumSoundType.SE, false, 0.5f, false);
+        AudioManager.instance._SetData("asi1", enumSoundType.SE, false, 0.5f, true);
         // SE
         AudioManager.instance._SetData("asi2", enumSoundType.SE, false, 0.5f, true);
         // SE

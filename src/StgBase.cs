@@ -1130,11 +1130,10 @@ public class StgBase : MonoBehaviour
 		// needs more precision adds slightly more or less than fRecoveryPower in total. For
 		// example 0.23 / 5 = 0.046 becomes 0.05, and five steps add 0.25.
 		float f_tmpPowerPro = setValueRounding (f_tmpPower);
-		// The stepwise refill runs only when the per-step amount prints with more than three
-		// characters. With the default 0.2 the step is 0.04, which prints as "0.04", so five steps
-		// of 0.04 add 0.2. A step that prints in three characters or fewer, such as 0.1 or 0,
-		// skips the refill entirely and only calls chkPower.
-		if (f_tmpPower.ToString ().Length > 3) 
+		// The stepwise refill runs whenever there is something to add. With the default 0.2 the
+		// step is 0.04, so five steps of 0.04 add 0.2. A step of 0 skips the refill and only calls
+		// chkPower.
+		if (f_tmpPower != 0f) 
 		{
 			for (int i = 0; i < 5; i++) 
 			{
@@ -1179,9 +1178,8 @@ public class StgBase : MonoBehaviour
 		// power
 		float f_tmpPower = fRecoveryPower / 5.0f;
 		float f_tmpPowerPro = setValueRounding (f_tmpPower);
-		// This uses the same length test as scPowerRecovery, so a recovery power whose fifth
-		// prints in three characters or fewer gives no refill here either.
-		if (f_tmpPower.ToString ().Length > 3) 
+		// This uses the same test as scPowerRecovery.
+		if (f_tmpPower != 0f) 
 		{
 			for (int i = 0; i < 5; i++) 
 			{
@@ -1651,6 +1649,7 @@ public class StgBase : MonoBehaviour
 		// talksend
 		MyMethod.setTweenTag ("CharaSet");
 		MyMethod.setTweenTag ("CharaIconSet");
+		GC_GameManager.goTyperText.SetActive (true);
 		GC_GameManager.goTap.SetActive (true);
 		GC_GameManager.goTalkCommon.SetActive (true);
 		ttTypingText.fIntervalQ = ttTypingText.fNormalSpeedText;

@@ -135,9 +135,8 @@ public class Stg_Start : StgBase {
 	protected override void setFooterBtnParamOpt(){
 		//フッター左右ボタン付与
 		switch( iNowBg ){
-		// View 1 goes left to 6, not to 8, so view 7 and 8 are reached only through 6.
 		case 1:
-			MyMethod.setBm (ref GC_GameManager.C_FooterBtn.goLeft, "moveView", MyDT.EnumBtnTarget.SceneManager, new string[]{ "6" },false);
+			MyMethod.setBm (ref GC_GameManager.C_FooterBtn.goLeft, "moveView", MyDT.EnumBtnTarget.SceneManager, new string[]{ "8" },false);
 			MyMethod.setBm (ref GC_GameManager.C_FooterBtn.goRight, "moveView", MyDT.EnumBtnTarget.SceneManager, new string[]{ "2" },false);
 			break;
 		case 2:

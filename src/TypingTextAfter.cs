@@ -39,7 +39,7 @@ public class TypingTextAfter : MonoBehaviour
 		
 		bAnimeStart = true;
 		
-		fSumTimeQ += Time.deltaTime;
+		fSumTimeQ += fIntervalQ;
 		
 		if(bAnimeStart && fSumTimeQ > fIntervalQ)
 		{
@@ -65,7 +65,7 @@ public class TypingTextAfter : MonoBehaviour
 				{
 					GC_AfterStoryManager.uilFullLabel.text = strViewText;
 				}
-				fSumTimeQ = 0.0f;
+				fSumTimeQ -= fIntervalQ;
 				
 				bAnimeStatus = true;
 			}

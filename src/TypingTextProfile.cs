@@ -37,7 +37,7 @@ public class TypingTextProfile : MonoBehaviour
 		
 		bAnimeStart = true;
 		
-		fSumTimeQ += Time.deltaTime;
+		fSumTimeQ += fIntervalQ;
 		
 		if(bAnimeStart && fSumTimeQ > fIntervalQ)
 		{
@@ -56,7 +56,7 @@ public class TypingTextProfile : MonoBehaviour
 				
 				//Text 넣는 곳.
 				GC_ProfileManager.uilFullLabel.text = strViewText;
-				fSumTimeQ = 0.0f;
+				fSumTimeQ -= fIntervalQ;
 				
 				bAnimeStatus = true;
 			}

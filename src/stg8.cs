@@ -1328,7 +1328,7 @@ public class Stg8 : StgBase {
     /// </summary>
     IEnumerator sc_CollapseEventAfter() {
         goCollapseEvent.transform.FindChild("Logs").gameObject.SetActive(false);
-        goCollapseEvent.transform.FindChild("FadeIn").gameObject.SetActive(false);
+        goCollapseEvent.transform.FindChild("FadeIn").gameObject.SetActive(true);
         goCollapseEvent.transform.FindChild("FadeIn").gameObject.GetComponent<TweenAlpha>().ResetToBeginning();
         goCollapseEvent.transform.FindChild("FadeIn").gameObject.GetComponent<TweenAlpha>().PlayReverse();
         yield return new WaitForSeconds(2.0f);

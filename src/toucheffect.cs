@@ -4,7 +4,7 @@ public class toucheffect : MonoBehaviour
 {
 	public GameObject Effect01;
   
-	void Start () 
+	void Update () 
 	{
 		touchEffectFunc();
 	}

@@ -52,7 +52,7 @@ namespace Tests
 		[Fact]
 		public void TalkTypesTapFinishesItAndEndClosesTheWindow()
 		{
-			Play p = Stage(2, 13.2f);
+			Play p = Stage(2, 12.7f);
 			string strPart = TalkText;
 			Assert.StartsWith(strPart, "Stg2 1");
 			Assert.NotEqual("Stg2 1", strPart);
@@ -61,6 +61,20 @@ namespace Tests
 			p.Do("wait 1", "tap Tap:OnClick", "wait 1");
 			Assert.Equal("Stg2 2", TalkText);
 			Assert.DoesNotContain(p.Talk().Clear().Do("look").Lines, l => l.StartsWith("label FullLabel"));
+		}
+
+		[Fact]
+		public void AutoRowWaitsWithItsTextHiddenThenShowsIt()
+		{
+			Play p = Stage(2);
+			StgBase stg = Comp<StgBase>("SceneManager");
+			stg.strStgLoadText[2, 9] = "1";
+			stg.strStgLoadText[2, 10] = "0.5";
+			p.Do("tap Tap:OnClick", "wait 0.5");
+			Assert.False(Play.Shown("TyperManager"));
+			p.Do("wait 2");
+			Assert.True(Play.Shown("TyperManager"));
+			Assert.Equal("Stg2 2", TalkText);
 		}
 
 		[Fact]

@@ -86,6 +86,43 @@ namespace Tests
 			Assert.Equal("Gallery", p.Scene);
 		}
 
+		// A talk table as the scene loads it, with the kankaku wait column after the flag.
+		static string[,] Table(params string[] rows)
+		{
+			return MyLib.MyCSV.SplitCsvGrid("text,chara,face,hand,mode,next,jump,still,x8,chara2,face2,hand2,kankaku,wait,x\r\n" + string.Join("\r\n", rows) + "\r\n");
+		}
+
+		[Fact]
+		public void AfterStoryPauseRowShowsItsTextAgainAfterTheWait()
+		{
+			Play p = new Play("AfterStory");
+			Obj("SceneManager").GetComponent<AfterStoryManager>().strStgLoadText = Table("a1,,,,,Next,,,,,,,,,x", "a2,,,,,Next,,,,,,,1,0.5,x", "a3,,,,,End,,,,,,,,,x");
+			p.TapAsTalkOpens();
+			Assert.False(Play.Shown("TyperManager"));
+			p.Do("wait 3");
+			Assert.True(Play.Shown("TyperManager"));
+			Assert.Equal("a2", Text("FullLabel"));
+		}
+
+		[Fact]
+		public void ProfileNamesTheFirstOfTwoSpeakersAndAPauseRowItsSpeakerAfterTheWait()
+		{
+			Play p = new Play("Profile");
+			Obj("SceneManager").GetComponent<ProfileMananer>().strStgLoadText = Table("p1,1,,,1,Next,,,,3,,,,,x", "p2,3,,,2,Next,,,,4,,,,,x",
+				"p3,4,,,1,Next,,,,,,,1,0.5,x", "p4,,,,,End,,,,,,,,,x");
+			p.Do("wait 6");
+			Assert.Equal("内海 千夏", Text("NameLabel"));
+			p.Do("tap Tap:OnClick", "wait 1");
+			Assert.Equal("取巻 泰子", Text("NameLabel"));
+			p.Do("tap Tap:OnClick", "wait 0.5");
+			Assert.Equal("", Text("NameLabel"));
+			Assert.False(Play.Shown("TyperManager"));
+			p.Do("wait 2.5");
+			Assert.Equal("霧島 小枝", Text("NameLabel"));
+			Assert.True(Play.Shown("TyperManager"));
+			Assert.Equal("p3", Text("FullLabel"));
+		}
+
 		[Fact]
 		public void OutfitsUnlockByProgressAndEachRepeatsItsFiveTalks()
 		{

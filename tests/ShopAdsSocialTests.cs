@@ -118,7 +118,7 @@ namespace Tests
 			p.Clear().Do("tap SocialManager:call_ReviewURL", "tap SocialManager:call_DevURL", "tap SocialManager:call_KiyakuURL",
 				"tap SocialManager:call_SyoutorihikiURL", "tap SocialManager:Call_Mall");
 			Assert.Equal(new[] { "url https://review.example/android", "url https://app.example/developer/android", "url https://app.example/smartphone_app/RulesOnUse.html",
-				"url https://app.example/smartphone_app/DispBaseOnSpeTrade.html", "url mailto:?subject=[問い合わせ:Game [1.0] (Android)]&body=" },
+				"url https://app.example/smartphone_app/DispBaseOnSpeTrade.html", "url mailto:?subject=" + System.Uri.EscapeDataString("[問い合わせ:Game [1.0] (Android)]") + "&body=" },
 				p.Lines.Where(l => l.StartsWith("url")));
 		}
 

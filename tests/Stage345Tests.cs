@@ -205,6 +205,21 @@ namespace Tests
 		}
 
 		[Fact]
+		public void DoorKeyTurnedBackMidwayStopsOnTheMiddleSlot()
+		{
+			Play p = new Play();
+			GameObject goKey = new GameObject("Key");
+			goKey.AddComponent<TweenPosition>();
+			DoorKeyMoveManager key = goKey.AddComponent<DoorKeyMoveManager>();
+			p.Do("wait 1.1");
+			key.rightMove();
+			p.Do("wait 0.3");
+			key.leftMove();
+			p.Do("wait 1.5");
+			Assert.Equal(0f, goKey.transform.localPosition.x, 3);
+		}
+
+		[Fact]
 		public void UsingAnItemShiftsTheLaterSlotsAndTheirSelection()
 		{
 			Play p = Run(Stage(3), "talk");

@@ -49,7 +49,7 @@ namespace MyLib {
     }
 
     public static void setLocalRotate( ref GameObject goObj, Vector3 v3Rotate ) {
-      goObj.transform.rotation = Quaternion.Euler( v3Rotate );
+      goObj.transform.localRotation = Quaternion.Euler( v3Rotate );
     }
 
     public static void setParrent( ref GameObject goChild, ref GameObject goParrent, Vector3 v3Scale, Vector3 v3Pos ) {
@@ -201,11 +201,11 @@ namespace MyLib {
     /// 変数初期化系
     /// </summary>
     public static void _InstantiateObjectSDestroy<T>( ref T TargetClass ) {
-      var properties = TargetClass.GetType().GetProperties();
+      var properties = TargetClass.GetType().GetProperties( BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly );
       foreach( var property in properties ) {
-        // Only properties that hold a value are cleared; GameObjects are destroyed before their
-        // reference is set to null.
-        if( property.GetValue( TargetClass, null ) != null ) {
+        // Only the class's own writable properties that hold a value are cleared; GameObjects are
+        // destroyed before their reference is set to null.
+        if( property.CanWrite && property.GetValue( TargetClass, null ) != null ) {
           if( typeof( GameObject ) == property.PropertyType ) {
             //PopUp画面管理変数など
             if( property != null ) {

@@ -396,6 +396,7 @@ namespace UnityEngine
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
 		public Quaternion rotation = Quaternion.identity;
+		public Quaternion localRotation = Quaternion.identity;
 
 		public Transform parent
 		{
