@@ -161,8 +161,8 @@ public class Stg3 : StgBase
         goCage.SetActive(!bCageOpen);
 
         // bBeeAct stays true from the swarm event until the third bee is swatted, so the bees come
-        // back whenever room 5 is rebuilt until then. Old iTween paths are cleared first so the new bee
-        // object can register its own.
+        // back whenever room 5 is rebuilt until then. Old iTween paths are cleared first so the new
+        // bee object can register its own.
         if (bBeeAct)
         {
             iTweenPath.paths.Clear();
