@@ -207,7 +207,7 @@ public class Stg5 : StgBase
 
         // The broken statue is always shown fully opaque with its fade switched off, so a
         // half-finished tween state is not kept between visits.
-        goBuddhaBreak.GetComponent<UISprite>().color = new Color32((byte)255, (byte)255, (byte)255, (byte)255);
+        goBuddhaBreak.GetComponent<UISprite>().color = new Color32(255, 255, 255, 255);
         goBuddhaBreak.GetComponent<TweenAlpha>().enabled = false;
         goBuddha.SetActive(false);
         goBuddhaBreak.SetActive(true);

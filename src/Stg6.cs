@@ -168,7 +168,7 @@ public class Stg6 : StgBase {
             goBuddha = goBg.transform.FindChild("Buddha").gameObject;
             goBuddhaBreak = goBg.transform.FindChild("BuddhaBreak").gameObject;
         }
-        goBuddhaBreak.GetComponent<UISprite>().color = new Color32((byte)255, (byte)255, (byte)255, (byte)255);
+        goBuddhaBreak.GetComponent<UISprite>().color = new Color32(255, 255, 255, 255);
         goBuddhaBreak.GetComponent<TweenAlpha>().enabled = false;
 
         goBuddha.SetActive(false);
@@ -1285,7 +1285,7 @@ public class Stg6 : StgBase {
         twaUnagi.enabled = true;
 
         // The eel is reset to alpha 0 at x = 84 so the 0 to 1 tween fades it back in.
-        uisUnagi.color = new Color32((byte)255, (byte)255, (byte)255, (byte)0);
+        uisUnagi.color = new Color32(255, 255, 255, 0);
         goUnagi.transform.localPosition = new Vector3(84, 0, 0);
         goUnagi.SetActive(true);
 
@@ -1312,7 +1312,7 @@ public class Stg6 : StgBase {
         EventDelegate.Remove(twaUnagi.onFinished, offUnagi);
         twaUnagi.enabled = true;
 
-        uisUnagi.color = new Color32((byte)255, (byte)255, (byte)255, (byte)0);
+        uisUnagi.color = new Color32(255, 255, 255, 0);
         goUnagi.transform.localPosition = new Vector3(84, 0, 0);
         goUnagi.SetActive(true);
 
