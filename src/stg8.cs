@@ -347,8 +347,7 @@ public class Stg8 : StgBase {
         }
         // Resets the broken Buddha to fully opaque and stops its alpha tween so an earlier fade
         // does not leave it half visible on return.
-        var colorAlpha = new Color32(255, 255, 255, 255);
-        goBuddhaBreak.GetComponent<UISprite>().color = colorAlpha;
+        goBuddhaBreak.GetComponent<UISprite>().color = new Color32(255, 255, 255, 255);
         goBuddhaBreak.GetComponent<TweenAlpha>().enabled = false;
 
         goBuddha.SetActive(false);
