@@ -469,21 +469,21 @@ public class Stg6 : StgBase {
             case "OpenBuddhaBoxDoor":
 
                 iTapBuddhaBoxDoor++;
-                UISprite uisTmp = goZmBg.transform.FindChild("BoxBase/Door").gameObject.GetComponent<UISprite>();
+                UISprite uisDoor = goZmBg.transform.FindChild("BoxBase/Door").gameObject.GetComponent<UISprite>();
                 // Tap 1 half-opens the door; tap 2 opens it fully and disables its collider, which
                 // ends further taps on it.
                 switch(iTapBuddhaBoxDoor){
                     case 1:
                         AudioManager.instance._Play("butudan");
-                        uisTmp.spriteName = "bg10_zoom_butudantobira2";
+                        uisDoor.spriteName = "bg10_zoom_butudantobira2";
                         break;
                     case 2:
                         AudioManager.instance._Play("butudan");
-                        uisTmp.spriteName = "bg10_zoom_butudantobira3";
+                        uisDoor.spriteName = "bg10_zoom_butudantobira3";
                         goZmBg.transform.FindChild("BoxBase/Door").gameObject.GetComponent<BoxCollider>().enabled = false;
                         break;
                     default:
-                        uisTmp.spriteName = "bg10_zoom_butudantobira1";
+                        uisDoor.spriteName = "bg10_zoom_butudantobira1";
                         break;
                 }
                 break;
