@@ -2,11 +2,11 @@ using UnityEngine;
 
 public class annasakupuru : MonoBehaviour 
 {
-	TweenPosition	twaObj;
+	TweenPosition	twpObj;
 	public float	fIntervalQ = 0.8f;
     void Awake() 
 	{
-		twaObj = gameObject.GetComponent<TweenPosition>();
+		twpObj = gameObject.GetComponent<TweenPosition>();
 	}
 	
 	void Start () 
@@ -19,13 +19,13 @@ public class annasakupuru : MonoBehaviour
 		float fRand = UnityEngine.Random.Range(0.5f, 1.0f);
 		if(fIntervalQ < fRand)
 		{
-			twaObj.enabled = false;
-			twaObj.ResetToBeginning();
-			twaObj.enabled = true;
+			twpObj.enabled = false;
+			twpObj.ResetToBeginning();
+			twpObj.enabled = true;
 			Invoke("annasakuDownEffect", fRand);
 			return;
 		}
-		twaObj.enabled = false;
+		twpObj.enabled = false;
 		
 		Invoke("annasakuDownEffect", fRand);
 	}
