@@ -487,7 +487,7 @@ public class Stg5 : StgBase
                 AudioManager.instance._Play("item");
                 GC_ItemManager.setZmItem("item9");
                 GC_ItemManager.getItemCommon("item9");
-                goPotatoChips.SetActive(false); ;
+                goPotatoChips.SetActive(false);
                 ctrlTalk(11, false, true, false);//アイテム取得されました
                 bItem9Get = true;
                 GC_GameManager.goSkip.SetActive(false);
@@ -498,7 +498,7 @@ public class Stg5 : StgBase
                 AudioManager.instance._Play("item");
                 GC_ItemManager.setZmItem("item10");
                 GC_ItemManager.getItemCommon("item10");
-                goPaper.SetActive(false); ;
+                goPaper.SetActive(false);
                 ctrlTalk(50, false, true, false);//アイテム取得されました
                 bItem10Get = true;
                 break;

@@ -909,7 +909,7 @@ public class Stg8 : StgBase {
 
             //Bg10:
             case "246":
-                goStill.transform.FindChild("Face").gameObject.GetComponent<UISprite>().spriteName = "onbu_face2"; ;
+                goStill.transform.FindChild("Face").gameObject.GetComponent<UISprite>().spriteName = "onbu_face2";
                 break;
 
             //Bg11
