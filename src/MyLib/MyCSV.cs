@@ -8,8 +8,7 @@ namespace MyLib {
   public class MyCSV : MonoBehaviour {
     public static string[,] CSVLoad ( ref TextAsset csvtext ) {
 
-      string[,] _matrix = SplitCsvGrid( csvtext.text );
-      return _matrix;
+      return SplitCsvGrid( csvtext.text );
     }
 
     public static string[,] SplitCsvGrid( string csvText ) {

@@ -75,7 +75,7 @@ namespace MyLib {
     /// </summary>
 
     public static GameObject setInstantiate( ref GameObject goPrefab ) {
-      return Instantiate( goPrefab ) as GameObject;
+      return Instantiate( goPrefab );
     }
 
     //Resource load中
