@@ -173,8 +173,7 @@ public class AudioManager : MonoBehaviour {
     private AudioClip AudioClipLoadRetrun(string SoundName) {
         string Main_Path = "Audio";
         // Get Path Info.
-        AudioClip Set_AudioClip = UnityEngine.Resources.Load(Main_Path + "/" + SoundName) as AudioClip;
-        return Set_AudioClip;
+        return UnityEngine.Resources.Load(Main_Path + "/" + SoundName) as AudioClip;
     }
 
     private void SetSoundData(string SoundName, enumSoundType enumSelectSoundType, bool BatchControl, float AuVolume, bool LoopFlg) {
