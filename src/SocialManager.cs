@@ -143,8 +143,7 @@ public class SocialManager : MonoBehaviour
     //------------------------------------------
 	private IEnumerator IE_SettingPicPath(string m_stPushText, string m_stPicPath = "")
 	{
-        int OS_Type = 0;
-			OS_Type = 1;
+        int OS_Type = 1;
 
 			file_Check = false;
 
@@ -166,9 +165,8 @@ public class SocialManager : MonoBehaviour
 					file_Check = true;
 			} else {
 					////////////// 外部パスから取得する場合 //////////////
-					string Path = "file://" + Application.dataPath + "/StreamingAssets/" + m_stPicPath;
 					// Android
-					Path = "jar:file://" + Application.dataPath + "!/assets/" + m_stPicPath;
+					string Path = "jar:file://" + Application.dataPath + "!/assets/" + m_stPicPath;
 
 					// On Android the bundled assets sit inside the APK, so they are read with a
 					// jar:file URL through WWW instead of File IO.
