@@ -22,18 +22,14 @@ public class StgBase : MonoBehaviour
     protected bool bItem47Get = false;
     [HideInInspector]
     public bool bKakusiItemAllComp = false;
-   // Quizgimic
     private GameObject adUnityVideo;
-	// StgBase
     protected GameObject goStillEvent;
     protected bool bItemViewTalk = false;
 	[HideInInspector]public bool bTalkingFlg = false;
 	private GameObject goMenuPopUp;
 	private GameObject goHelp;
     public int iNowBg = 1;
-	// StgBase-sub+0
     protected string strSkipTalkArg = string.Empty;
-    // StgBase-sub+1
 	protected GameObject goStgTitle;
 	protected GameObject goNormalBg;
 	protected GameObject goZmBg;
@@ -42,13 +38,11 @@ public class StgBase : MonoBehaviour
 	protected string strStillNameTmp = string.Empty;
 	protected string strBgNameTmp = string.Empty;
 	protected GameObject goSceneFadeOut;
-	// StgBase-sub+2
 	// quizevent
 	protected GameObject goQuizEvent;
 	protected UILabel uilQuizBtnLabel1;
 	protected UILabel uilQuizBtnLabel2;
 	protected GameObject goShinpakuUp;
-	// Stg-sub+3
 	protected GameObject goJyoroStand;
 	protected GameObject goKilledBySpiderCommon;
 	// StgBase tmp
@@ -64,7 +58,6 @@ public class StgBase : MonoBehaviour
 	protected TweenRotation twrTmp;
 	protected UISprite uisTmp;
 	protected GameObject goBg;
-	// stg-sub+0
 	protected bool bStartCountDown = false;
 	public TextAsset taStgCsvFile,taCommonCsvFile,taQuizCsvFile,taGalleryCsvFile;
 	public string[,] strSLoadText;
@@ -85,18 +78,15 @@ public class StgBase : MonoBehaviour
 	protected bool bPinchFlg = false;
 	protected bool bNonPinchFlg = false;
 	public bool bScNextTalk = false;
-	//stg2
     private bool bKankakuFullBody = false, bKankakuFaceIcon = false;
     protected bool bCharaStandBg = false;
     protected bool bAnasakuTalk = false, bKirisimaTalk = false, bReikaTalk = false, bTorimakiTalk = false, bSyuugouTalk = false;
     public string strBeforeCharaNum = null;
     public string strBeforeStandOrIconNum = null;
-    //stg2-zoom
     protected bool bOpFlg = false;
     protected string strTmpKankakuName = string.Empty;
     protected GameObject goFadeInOut;	
     protected GameObject goObake;
-//stgABCDE
     public bool bQuizEvent = false;
     protected GameObject goSinpakuUp;
     protected bool bUnityVideo = false;
@@ -110,11 +100,9 @@ public class StgBase : MonoBehaviour
 	private int iQuizNo = 0, iQuizCorrectBtnNo = 0,iQuizCorrectNo = 0, iQuizInCorrectNo = 0;
 	private bool bSetQuizBtnLabel = false;
 	private	int iQuizSelectAnswer = 0;
-	//stgB
 	protected GameObject goZmButterfly,goZmButterflyCancelBtm,goZmButterflyGet;
 	//list
     public System.Collections.Generic.List<string> listItem = new System.Collections.Generic.List<string>();
-    //gimmickquiz-system
     public float fHappenQuizEvent = 0.014f;
    // 下降用パワー
 	public float fMoveDownPower = 0.002f;
@@ -122,10 +110,8 @@ public class StgBase : MonoBehaviour
 	public float fQuizInCorrectDownPower = 0.45f;
    // 回復パワー
 	public float fRecoveryPower = 0.2f;
-	// screenToutadoubleRecovery
 	public float fScreenRecoverBtn = 0.01f;
 	public float fScreenRecoverBtnForKakinUser = 0.03f;
-//main
     void Awake()
     {
         GC_GameManager = gameObject.GetComponent<GameManager>();
@@ -189,7 +175,6 @@ public class StgBase : MonoBehaviour
         uisTmp = null;
         bcTmp = null;
     }
-	// B-C
 	protected void ctrlGetButterfly(string[] strArry)
 	{
 		AudioManager.instance._Play("item");
@@ -241,19 +226,16 @@ public class StgBase : MonoBehaviour
 				yield break;
 			}
 		}
-		// allomplete-A
 		if (PPManager.instance.iButterfryComp == 2 && PlayerPrefs.GetInt("ButterfryCompView")==1)
 		{
 			PlayerPrefs.SetInt ("ButterfryCompView", 2);
 			setMiddleObj ("Common/GalleryOpen");
-			// gotomoviead
 			if (PPManager.instance.getPPAllCompCheck ()) 
 			{
 				StartCoroutine ("sc_fullCompMessage");
 			}
 		}
 	}
-	// ckiztoriggerQuizgimic
 	private void happenQuizEvent()
 	{
 		// The random roll happens once per manual move. With the default 0.014, about 1.4% of
@@ -275,7 +257,6 @@ public class StgBase : MonoBehaviour
 			}
 		}
 	}
-	// ckiz-ckiztrigger
 	private void setQuizState()
 	{
 		// The saved quiz number cycles through 1 to 19. After 19 it wraps to 1, so questions
@@ -383,7 +364,6 @@ public class StgBase : MonoBehaviour
 	private IEnumerator sc_SelectAnswer(string sSelectNo)
 	{
 		setAllNotActive (true, 7000);
-		// 1selectAnswer
 		switch(sSelectNo)
 		{
 		// The unchosen button fades first and the chosen one a second later. Which reply plays
@@ -485,12 +465,10 @@ public class StgBase : MonoBehaviour
 				return;
 			}
 		}
-		// allomplete-A
 		if (PPManager.instance.iQuizComp == 2 && PlayerPrefs.GetInt("QuizCompView")==1)
 		{
 			PlayerPrefs.SetInt ("QuizCompView", 2);
 			setMiddleObj ("Common/GalleryOpen");
-			// gotomoviead
 			if (PPManager.instance.getPPAllCompCheck ()) 
 			{
 				StartCoroutine ("sc_fullCompMessage");
@@ -512,7 +490,6 @@ public class StgBase : MonoBehaviour
 			resetStandChara ();
 			bCharaStandBg = false;
 		}
-		// stgB2
 		int iBgTmp = int.Parse (strArrArg[0]);
 		// Only these listed background pairs get a fade, in both directions. Other moves switch
 		// the background instantly.
@@ -574,7 +551,6 @@ public class StgBase : MonoBehaviour
 			resetStandChara ();
 			bCharaStandBg = false;
 		}
-		//stgB3
 		iNowBg = int.Parse (strArrArg[0]);
 
 		// An automatic move drains power like a manual one, but it never triggers a quiz, an ad
@@ -1098,7 +1074,6 @@ public class StgBase : MonoBehaviour
 			}
 		}
 	}
-//main
     // power
 	protected void setPowerRecovery()
 	{
@@ -1122,7 +1097,6 @@ public class StgBase : MonoBehaviour
 	private IEnumerator scPowerRecovery()
 	{
 		ctrlAdButtonShow (false);
-		// fade5f
 		setAllNotActive (true, 7000);
 		// power
 		float f_tmpPower = fRecoveryPower / 5.0f;
@@ -1173,7 +1147,6 @@ public class StgBase : MonoBehaviour
 	}
 	private IEnumerator scPowerRecoveryAfterMovieAD()
 	{
-		// fade5f
 		setAllNotActive (true, 7000);
 		// power
 		float f_tmpPower = fRecoveryPower / 5.0f;
@@ -1206,7 +1179,6 @@ public class StgBase : MonoBehaviour
 	}
 	private IEnumerator scPowerDown()
 	{
-		// fade5f
 		setAllNotActive (true, 7000);
 		yield return new WaitForSeconds(0.02f);
 		// A wrong quiz answer subtracts a fixed 0.45, so a gauge at 0.45 or below can reach zero
@@ -1218,7 +1190,6 @@ public class StgBase : MonoBehaviour
 		yield return new WaitForSeconds(2.00f);
 		GC_GameManager.goHpGaugeTika.SetActive (false);
 	}
-	// gauuge-vauchecker
 	private float setValueRounding(float f_tmpPower)
 	{
 		// The value is rounded through double to two decimals, for example 0.046f becomes 0.05f.
@@ -1453,12 +1424,10 @@ public class StgBase : MonoBehaviour
 //Csv
 	protected void setCsvData()
 	{
-		//stgStex
 		taStgCsvFile = Resources.Load ("CSV/Stg" + AppManager.instance.iChallengeStgNum) as TextAsset;
 		taCommonCsvFile = Resources.Load ("CSV/common") as TextAsset;
 		taQuizCsvFile = Resources.Load ("CSV/question") as TextAsset;
 		taGalleryCsvFile = Resources.Load ("CSV/Gallery") as TextAsset;
-		// stgtmpLoadText
 		strStgTmpLoadText = MyCSV.CSVLoad (ref taStgCsvFile);
 		strCommonTmpLoadText = MyCSV.CSVLoad (ref taCommonCsvFile);
 		strQuizTmpLoadText = MyCSV.CSVLoad (ref taQuizCsvFile);
@@ -2103,7 +2072,6 @@ public class StgBase : MonoBehaviour
 		GC_GameManager.goStgTitle.SetActive (true);
 		GC_GameManager.twaStgTitle.PlayForward ();
 	}
-	// C
 	public void callUnityAdVideo()
 	{
 		bUnityVideo = false;
@@ -2140,10 +2108,8 @@ public class StgBase : MonoBehaviour
         if (!GC_GameManager.bZmBgSelect && !bTalkingFlg) {
             GC_GameManager.C_FooterBtn.goParrent.SetActive(true);
         }
-        // fade5f
         setAllNotActive(false, 7000);
     }
-//gimmickB
 	// lottey
 	protected bool setLotteryGimmik(float fLotteryNum)
 	{
@@ -2181,7 +2147,6 @@ public class StgBase : MonoBehaviour
 	protected virtual void closeBgZoomOpt()
 	{
 	}
-//gimmickB-door
 	protected virtual void startYoyaku(string[] strArrArg)
 	{
 	}
