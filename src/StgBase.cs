@@ -1099,20 +1099,20 @@ public class StgBase : MonoBehaviour
 		ctrlAdButtonShow (false);
 		setAllNotActive (true, 7000);
 		// power
-		float f_tmpPower = fRecoveryPower / 5.0f;
+		float fPowerStep = fRecoveryPower / 5.0f;
 		// The step is rounded to two decimals before it is added, so a recovery power whose fifth
 		// needs more precision adds slightly more or less than fRecoveryPower in total. For
 		// example 0.23 / 5 = 0.046 becomes 0.05, and five steps add 0.25.
-		float f_tmpPowerPro = setValueRounding (f_tmpPower);
+		float fPowerStepRounded = setValueRounding (fPowerStep);
 		// The stepwise refill runs whenever there is something to add. With the default 0.2 the
 		// step is 0.04, so five steps of 0.04 add 0.2. A step of 0 skips the refill and only calls
 		// chkPower.
-		if (f_tmpPower != 0f) 
+		if (fPowerStep != 0f) 
 		{
 			for (int i = 0; i < 5; i++) 
 			{
 				yield return new WaitForSeconds(0.02f);
-				GC_GameManager.uisHpGauge.fillAmount += f_tmpPowerPro;
+				GC_GameManager.uisHpGauge.fillAmount += fPowerStepRounded;
 			}
 			// Rounding after the loop removes the float error left by five additions, so the
 			// string-length test in chkPower sees a short value.
@@ -1149,15 +1149,15 @@ public class StgBase : MonoBehaviour
 	{
 		setAllNotActive (true, 7000);
 		// power
-		float f_tmpPower = fRecoveryPower / 5.0f;
-		float f_tmpPowerPro = setValueRounding (f_tmpPower);
+		float fPowerStep = fRecoveryPower / 5.0f;
+		float fPowerStepRounded = setValueRounding (fPowerStep);
 		// This uses the same test as scPowerRecovery.
-		if (f_tmpPower != 0f) 
+		if (fPowerStep != 0f) 
 		{
 			for (int i = 0; i < 5; i++) 
 			{
 				yield return new WaitForSeconds(0.02f);
-				GC_GameManager.uisHpGauge.fillAmount += f_tmpPowerPro;
+				GC_GameManager.uisHpGauge.fillAmount += fPowerStepRounded;
 			}
 			GC_GameManager.uisHpGauge.fillAmount = setValueRounding (GC_GameManager.uisHpGauge.fillAmount);
 		}
@@ -1190,13 +1190,10 @@ public class StgBase : MonoBehaviour
 		yield return new WaitForSeconds(2.00f);
 		GC_GameManager.goHpGaugeTika.SetActive (false);
 	}
-	private float setValueRounding(float f_tmpPower)
+	private float setValueRounding(float fValue)
 	{
 		// The value is rounded through double to two decimals, for example 0.046f becomes 0.05f.
-		double d_1 = (double)f_tmpPower;
-		double d_2 = System.Math.Round (d_1, 2);
-		f_tmpPower = (float)d_2;
-		return f_tmpPower;
+		return (float)System.Math.Round (fValue, 2);
 	}
 	protected void chkPower(float fPower)
 	{
@@ -1205,11 +1202,7 @@ public class StgBase : MonoBehaviour
 		// repeated subtractions. Shorter values like 0.25 pass through unchanged.
 		if (fPower.ToString ().Length > 4) 
 		{
-			double d;
-			float f= (float)fPower;
-			d = f;
-			d= System.Math.Round(d,3);
-			fPower = (float)d;
+			fPower = (float)System.Math.Round(fPower,3);
 			GC_GameManager.uisHpGauge.fillAmount = fPower;
 		}
 		//0.2= fgauge-heart
