@@ -897,7 +897,7 @@ public class StgBase : MonoBehaviour
 		// each item takes. More items than position entries would index past the array.
 		for(int i = 0; i<listItem.Count ; i++)
 		{
-			setItem (listItem [i].ToString (), i);
+			setItem (listItem [i], i);
 		}
 	}
 	protected void setItem(string iconName, int iconNum)
@@ -1363,8 +1363,7 @@ public class StgBase : MonoBehaviour
     {
         // The whole parent of the named object is destroyed, so the popup is found through its
         // child's name.
-        GameObject tmpObj2 = GameObject.Find(strArrAgs[0].ToString()).transform.parent.gameObject;
-        Destroy(tmpObj2);
+        Destroy(GameObject.Find(strArrAgs[0]).transform.parent.gameObject);
 		ttTypingText.textshow();
     }
 	protected virtual void closePopUpOpt()
@@ -1999,17 +1998,17 @@ public class StgBase : MonoBehaviour
 		// full length elsewhere. The iCharaNo index must fall inside the stored string, and iStrNo
 		// has no effect because the array is replaced.
 		if (PlayerPrefs.HasKey (sKeyName)) {
-			char[] tmpAllquizComp = new char[iStrNo];
+			char[] cArrPrefValue = new char[iStrNo];
 			// 保存済みの文字列を取得
-			tmpAllquizComp = PlayerPrefs.GetString (sKeyName).ToCharArray ();
+			cArrPrefValue = PlayerPrefs.GetString (sKeyName).ToCharArray ();
 			// 出力したいキャラクター番直し
-			tmpAllquizComp.SetValue ('1', iCharaNo);
+			cArrPrefValue.SetValue ('1', iCharaNo);
 			// 配列から文字列を作る
-			string allquizComp = new string (tmpAllquizComp);
+			string strPrefValue = new string (cArrPrefValue);
 			// 保存
-			PlayerPrefs.SetString (sKeyName, allquizComp);
+			PlayerPrefs.SetString (sKeyName, strPrefValue);
 			PlayerPrefs.Save ();
-			allquizComp = null;
+			strPrefValue = null;
 		} else {
 			return;
 
