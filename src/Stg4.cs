@@ -760,7 +760,7 @@ public class Stg4 : StgBase
                 }
                 break;
             case "202":
-                AudioManager.instance._StopEffect("bgm2", (1.5f));
+                AudioManager.instance._StopEffect("bgm2", 1.5f);
                 //立ち絵の削除
                 if (goStill != null)
                 {
@@ -788,30 +788,30 @@ public class Stg4 : StgBase
     {
         AudioManager.instance._Play("kachi");
         // sAry[0] is a 1 based button number; values outside 1 to 6 throw.
-        int iTmp = int.Parse(sAry[0]);
-        bool bTmp = true;
+        int iBtnNo = int.Parse(sAry[0]);
+        bool bCorrect = true;
         // Each toggle flips the button 180 degrees, so its rotation stays in step with its 0/1
         // state.
-        goStoneBtns[iTmp - 1].transform.Rotate(new Vector3(180, 0, 0));
-        if (iStoneBtnAry[iTmp - 1] == 0) 
+        goStoneBtns[iBtnNo - 1].transform.Rotate(new Vector3(180, 0, 0));
+        if (iStoneBtnAry[iBtnNo - 1] == 0) 
         {
-            iStoneBtnAry[iTmp - 1] = 1;
+            iStoneBtnAry[iBtnNo - 1] = 1;
         }
         else
         {
-            iStoneBtnAry[iTmp - 1] = 0;
+            iStoneBtnAry[iBtnNo - 1] = 0;
         }
         // Checks every entry each time; the pattern 1,1,0,1,0,1 needs four flips from all zero.
         for (int i = 0; i < iStoneBtnAry.Length; i++)
         {
             if (!iStoneBtnAry[i].Equals(iCorrectNoAry[i]))
             {
-                bTmp = false;
+                bCorrect = false;
             }
         }
         // A solved puzzle sets bStonePuzzle but further taps can still toggle; the flag is not
         // cleared.
-        if (bTmp)
+        if (bCorrect)
         {
             AudioManager.instance._Play("kaijyo");
             startVibe(0.02f,0.5f);
