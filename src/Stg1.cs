@@ -149,7 +149,7 @@ public class Stg1 : StgBase
     {
         if (GC_GameManager.bGameOver) return;
 
-        switch (strArrArg[0].ToString())
+        switch (strArrArg[0])
         {
             case "44":
                 //ゲームオーバー（次ステージ不可）

@@ -450,7 +450,7 @@ public class Stg2 : StgBase
     {
         if (GC_GameManager.bGameOver) return;
 
-        switch (strArrArg[0].ToString())
+        switch (strArrArg[0])
         {
             case "88" :
                 //お札クリア

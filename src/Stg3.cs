@@ -367,7 +367,7 @@ public class Stg3 : StgBase
     protected override void ctrlGetItem(string[] strArrAtgs)
     {
         MyMethod.setDestroyTag("ItemIcon");
-        switch (strArrAtgs[0].ToString())
+        switch (strArrAtgs[0])
         {
             case "item1":
 				AudioManager.instance._Play("item");
@@ -539,7 +539,7 @@ public class Stg3 : StgBase
 	protected override void setEndTalkOption(string[] strArrArg)
 	{
         if (GC_GameManager.bGameOver) return;
-        switch (strArrArg[0].ToString())
+        switch (strArrArg[0])
         {
             case "23":
 				AudioManager.instance._Play("bee");

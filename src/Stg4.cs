@@ -514,7 +514,7 @@ public class Stg4 : StgBase
         AudioManager.instance._Play("item");
         // Existing item icons are removed before the new item's zoom is set up.
         MyLib.MyMethod.setDestroyTag("ItemIcon");
-        switch (strArrAtgs[0].ToString())
+        switch (strArrAtgs[0])
         {
             case "item5":
                 //アイテムマネージャーから各種設定を呼ぶ
@@ -716,7 +716,7 @@ public class Stg4 : StgBase
         {
             return;
         }
-        switch (strArrArg[0].ToString())
+        switch (strArrArg[0])
         {
             case "56":
                 // The item is consumed only if still held, so a missing item does not block the

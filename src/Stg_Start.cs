@@ -211,7 +211,7 @@ public class Stg_Start : StgBase {
 		AudioManager.instance._Play ("item");
 		// Clears every item icon in the scene before the new pickup is shown.
 		MyMethod.setDestroyTag("ItemIcon");
-		switch( strArrAtgs[0].ToString() ){
+		switch( strArrAtgs[0] ){
 		case "item1" :
 			break;
 		default :
