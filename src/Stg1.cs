@@ -109,16 +109,16 @@ public class Stg1 : StgBase
 
     /// <summary>
     /// Each Setting Call Action
-    /// iTalkNoには、次のセリフのコードと変数値が入る
+    /// strArrArgsには、次のセリフのコードと変数値が入る
     /// 例）『22,50』
     /// </summary>
-    /// <param name="iTalkNo"></param>
-    protected override void setNextTalkOpt(string[] iTalkNo)
+    /// <param name="strArrArgs"></param>
+    protected override void setNextTalkOpt(string[] strArrArgs)
     {
         // Once the game is over, further talk events are ignored.
         if ( GC_GameManager.bGameOver ) return;
 
-        switch (iTalkNo[0])
+        switch (strArrArgs[0])
         {
             // Talk code 26 ends the storm: the rain and thunder objects are destroyed and the rain
             // sound fades out.
