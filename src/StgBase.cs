@@ -2105,9 +2105,8 @@ public class StgBase : MonoBehaviour
 	// lottey
 	protected bool setLotteryGimmik(float fLotteryNum)
 	{
-		float f_tmp = UnityEngine.Random.value;
 		// Random.value includes 1.0, so only a chance of 1 or more is certain to win.
-		if (f_tmp <= fLotteryNum)
+		if (UnityEngine.Random.value <= fLotteryNum)
 		{
 			return true;	
 		}
