@@ -53,7 +53,6 @@ public class TitleManager : MonoBehaviour {
 	private GameObject goKakinMenu;				///< 課金メニューオブジェクト
 	private GameObject goKakinCM;				///< 課金メニューオブジェクト
 
-	private static System.Collections.Generic.Dictionary<string, int> kg;
 	//---------------------------------------------------------------------
 	//! @brief  Awake
 	//---------------------------------------------------------------------
