@@ -125,15 +125,6 @@ public class AfterStoryManager : MonoBehaviour {
     public bool bTalkingFlg;                    //アフターストーリー会話中フラグ
 
     //====================================================================================
-    //　private変数
-    //------------------------------------------------------------------------------------
-					       
-    //Dictionary型の文字列を数字にするやつ                  
-    private static System.Collections.Generic.Dictionary<string, int> js;
-    private static System.Collections.Generic.Dictionary<string, int> jt;
-    private static System.Collections.Generic.Dictionary<string, int> ju;
-
-    //====================================================================================
     //　private関数
     //------------------------------------------------------------------------------------
     #region 初期化設定
