@@ -122,11 +122,6 @@ public class ProfileMananer : MonoBehaviour
     public GameObject goGojitudan;
     public bool bTalkingFlg;
 
-    static private Dictionary<string, int> kc;
-    static private Dictionary<string, int> kd;
-    static private Dictionary<string, int> ke;
-    static private Dictionary<string, int> kf;
-
     private void Awake()
     {
     }
