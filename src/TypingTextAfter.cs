@@ -17,11 +17,11 @@ public class TypingTextAfter : MonoBehaviour
 	public bool		bNormalSpeed;
 	public bool		bStgEnd;
 	public bool		bWaitTalk;
-	ChangeClothesManager		GC_AftarManager;
+	ChangeClothesManager		GC_ChangeClothesManager;
 	AfterStoryManager		GC_AfterStoryManager;
 	void Start ()
 	{
-		GC_AftarManager = GameObject.Find("SceneManager").GetComponent<ChangeClothesManager>();
+		GC_ChangeClothesManager = GameObject.Find("SceneManager").GetComponent<ChangeClothesManager>();
 		GC_AfterStoryManager = GameObject.Find("SceneManager").GetComponent<AfterStoryManager>();
 	}
 	
@@ -57,9 +57,9 @@ public class TypingTextAfter : MonoBehaviour
 				iTextQLen++;
 				
 				//Text 넣는 곳.
-				if(GC_AftarManager)
+				if(GC_ChangeClothesManager)
 				{
-					GC_AftarManager.uilFullLabel.text = strViewText;
+					GC_ChangeClothesManager.uilFullLabel.text = strViewText;
 				}
 				else
 				{
