@@ -16,7 +16,7 @@ public class toucheffect : MonoBehaviour
 			Vector3 worldPos;
 			worldPos = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 5.0f));
 			GameObject go;
-			go = (GameObject)Instantiate((Object)Effect01, worldPos, Quaternion.identity);
+			go = (GameObject)Instantiate(Effect01, worldPos, Quaternion.identity);
             Destroy(go, 0.4f);
 		}
 	}
