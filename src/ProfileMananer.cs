@@ -579,7 +579,8 @@ public class ProfileMananer : MonoBehaviour
             AudioManager.instance._Play("cancel");
         }
         int iTalkNo = int.Parse(strArrArg[0]);
-        ctrlTalk(iTalkNo, true, true);}
+        ctrlTalk(iTalkNo, true, true);
+    }
 
     /// <summary>
     /// The pause used by Kankaku rows. The first time, the "TalkSet" tween starts through
@@ -923,7 +924,8 @@ public class ProfileMananer : MonoBehaviour
                 if (strKankakuNum == "1")
                 {
                     UilNameRabel.GetComponent<UILabel>().text = string.Empty;
-                    strTmpKankakuName = "土御門 麗香"; break;
+                    strTmpKankakuName = "土御門 麗香";
+                    break;
                 }
                 if (bFirstCharaActive && bSecondCharaActive && (iNameControlFlg == 1))
                 {
