@@ -581,9 +581,9 @@ public class AfterStoryManager : MonoBehaviour {
             AudioManager.instance._Play("cancel");
         }
 
-        int iTmp = int.Parse(strArrArg[0]);
+        int iTalkNo = int.Parse(strArrArg[0]);
         
-        ctrlTalk(iTmp, true, true);
+        ctrlTalk(iTalkNo, true, true);
     }
 
     /// <summary>
