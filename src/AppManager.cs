@@ -38,8 +38,6 @@ public class AppManager : MonoBehaviour
     }
     #endregion
 
-    private static Dictionary<string, int> jv;
-
     public bool bkakinSkipBtn;
     public bool bkakinNoAd;
 
